@@ -1,0 +1,98 @@
+namespace LayoutManager
+{
+    using System.Drawing;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Divides the control's client area into equal strips, one per child, side by side or stacked.
+    /// </summary>
+    public class QLayout : ILayoutManager
+    {
+        private LayoutControl con;
+        private Direction dir;
+
+        public QLayout(Direction dir)
+        {
+            this.Dir = dir;
+        }
+
+        public LayoutControl Control
+        {
+            get
+            {
+                return this.con;
+            }
+            set
+            {
+                // Null or the current control is ignored, so this setter cannot clear the control.
+                if ((value != null) && (value != this.con))
+                {
+                    this.con = value;
+                }
+            }
+        }
+
+        public Direction Dir
+        {
+            get
+            {
+                return this.dir;
+            }
+            set
+            {
+                // Any other value is ignored and the previous direction kept. A new field starts
+                // as Horizontal (0).
+                if ((value == Direction.Horizontal) || (value == Direction.Vertical))
+                {
+                    this.dir = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Nothing is tracked here. DoLayout reads the child collection each time it runs.
+        /// </summary>
+        public void ControlAdded(System.Windows.Forms.Control c)
+        {
+        }
+
+        public void ControlRemoved(System.Windows.Forms.Control c)
+        {
+        }
+
+        public void DoLayout()
+        {
+            if ((this.Control != null) && (this.Control.Controls.Count > 0))
+            {
+                int num2;
+                if (this.dir == Direction.Horizontal)
+                {
+                    int width = this.Control.ClientSize.Width;
+                    // Integer division leaves the remainder unused at the right. A width of 320
+                    // with 3 children gives 106 each, covering 318 pixels.
+                    width = this.Control.ClientSize.Width / this.Control.Controls.Count;
+                    for (int i = 0; i < this.Control.Controls.Count; i++)
+                    {
+                        this.Control.Controls[i].Bounds = new Rectangle(i * width, 0, width, this.Control.ClientSize.Height);
+                    }
+                }
+                else
+                {
+                    int height = this.Control.ClientSize.Height;
+                    // The same rounding applies vertically, leaving the remainder at the bottom.
+                    height = this.Control.ClientSize.Height / this.Control.Controls.Count;
+                    for (num2 = 0; num2 < this.Control.Controls.Count; num2++)
+                    {
+                        this.Control.Controls[num2].Bounds = new Rectangle(0, num2 * height, this.Control.ClientSize.Width, height);
+                    }
+                }
+            }
+        }
+
+        public enum Direction : byte
+        {
+            Horizontal = 0,
+            Vertical = 1
+        }
+    }
+}
