@@ -129,7 +129,8 @@ namespace Taldavia
             IB_ID_SDCGINA,    /* SDC GINA component ID */
             IB_ID_SCUTRAY,     /* SCU Tray component ID */
             IB_ID_BUS_DRIVER,  /* Bus Driver component ID */
-            IB_ID_GLOBAL    /* Global component ID */
+            IB_ID_GLOBAL,    /* Global component ID */
+            LRDGW = IB_ID_LCM, IBTC_BROKER = IB_ID_BROKER
         } 
 
         public enum IBDataType : int
@@ -146,6 +147,8 @@ namespace Taldavia
             IB_TRACE_TO_DEBUG,
             IB_TRACE_TO_CONSOLE
         }
+
+        public enum Trace_Dest : int { TRACE_TO_LOG_FILE = IBTraceType.IB_TRACE_TO_FILE, TRACE_TO_DEBUG = IBTraceType.IB_TRACE_TO_DEBUG }
 
         public enum LRD_EVENTS : int
         {
@@ -371,7 +374,10 @@ namespace Taldavia
             IB_TRACE_LEVEL_OFF,
             IB_TRACE_LEVEL_LOW,
             IB_TRACE_LEVEL_MED,
-            IB_TRACE_LEVEL_HI
+            IB_TRACE_LEVEL_HI,
+            TRACE_ERROR = IB_TRACE_LEVEL_LOW, WARN = IB_TRACE_LEVEL_LOW, TRACE_IMPORTANT = IB_TRACE_LEVEL_LOW,
+            Information = IB_TRACE_LEVEL_MED, TRACE_INFO = IB_TRACE_LEVEL_MED, TRACE_INFORMATION = IB_TRACE_LEVEL_MED,
+            TRACE_DETAIL = IB_TRACE_LEVEL_HI
         }
         public enum _LRD_TraceFileID : int
         {
@@ -423,8 +429,7 @@ namespace Taldavia
         */
         private static uint ConvertSinkCallback(IntPtr results)
         {
-            // The 24 bytes read cover only the first six uint fields; uiEventPriority is never
-            // filled, so offsets 16 and 20 land in uiPayloadLength and uiPayload as they stand.
+            // The 24 bytes read cover the first six uint fields; uiPayload is not filled.
             LRD_EVENT Event = new LRD_EVENT();
             // Copying a fixed 24 bytes means the native event must hold at least that many
             // readable bytes behind the pointer, whatever uiLength says.
@@ -436,8 +441,8 @@ namespace Taldavia
             Event.uiPublisher = BitConverter.ToUInt32(ByteArray, 4);
             Event.uiEventType = BitConverter.ToUInt32(ByteArray, 8);
             Event.uiTimeStamp = BitConverter.ToUInt32(ByteArray, 12);
-            Event.uiPayloadLength = BitConverter.ToUInt32(ByteArray, 16);
-            Event.uiPayload = BitConverter.ToUInt32(ByteArray, 20);
+            Event.uiEventPriority = BitConverter.ToUInt32(ByteArray, 16);
+            Event.uiPayloadLength = BitConverter.ToUInt32(ByteArray, 20);
             // call the clients delegate with the unmarshalled structure
             _EventSinkCallback(Event);
             return 0;
