@@ -232,6 +232,7 @@ static void default_globals(SDCGlobalConfig *g)
     g->WMEenabled = 1;
     g->CCXFeatures = 1;         /* optimized */
     g->trayIcon = 1;
+    g->adminFiles = 1;          /* the import/export page is shown */
 }
 
 static void default_third_party(SDC3rdPartyConfig *t)

@@ -7,12 +7,20 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Points the stand-ins (LCM_STATE_DIR) and Mono's registry (MONO_REGISTRY_PATH) at a fresh
-    /// folder for one test; the stand-ins read the variable on every call.
+    /// Points the stand-ins (LCM_STATE_DIR) at a fresh folder for one test; the stand-ins read the
+    /// variable on every call. Mono reads MONO_REGISTRY_PATH once, so the whole run shares one
+    /// registry folder of its own.
     /// </summary>
     public sealed class StateFolder : IDisposable
     {
         public readonly string Path;
+
+        static StateFolder()
+        {
+            if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH",
+                    System.IO.Path.Combine(System.IO.Path.GetTempPath(), "lcm-test-registry-" + Guid.NewGuid().ToString("N")));
+        }
 
         public StateFolder()
         {

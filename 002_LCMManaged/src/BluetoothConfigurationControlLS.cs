@@ -131,7 +131,7 @@ namespace LCMManaged
             this.ConfigBTDiscover.Size = new System.Drawing.Size(230, 20);
             this.ConfigBTDiscover.TabIndex = 8;
             this.ConfigBTDiscover.Text = "Discoverable";
-            this.ConfigBTDiscover.CheckStateChanged += new System.EventHandler(ConfigBTDiscover_CheckStateChanged);
+            this.ConfigBTDiscover.CheckedChanged += new System.EventHandler(ConfigBTDiscover_CheckStateChanged);
             // 
             // BluetoothConfigurationControlLS
             // 

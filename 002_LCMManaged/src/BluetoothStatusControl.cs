@@ -90,9 +90,9 @@ namespace LCMManaged
         /// <param name="e">BluetoothStatusEventArgs class.</param>
         private void _BluetoothStatusControl_StatusEventHandler(BluetoothStatusEventArgs e)
         {
-            // BeginInvoke on a disposed control throws, so events that arrive after disposal are
-            // dropped.
-            if (this.IsDisposed)
+            // BeginInvoke throws on a disposed control, and on one whose window (the panel's, as
+            // only the panel is placed on the form) is not created, so those events are dropped.
+            if (this.IsDisposed || !StatusBluetoothControlPanel.IsHandleCreated)
             {
                 return;
             }

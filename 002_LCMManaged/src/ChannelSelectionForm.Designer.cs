@@ -99,7 +99,7 @@ namespace LCMManaged
             this.checkBox14.Size = new System.Drawing.Size(100, 20);
             this.checkBox14.TabIndex = 15;
             this.checkBox14.Text = "14";
-            this.checkBox14.CheckStateChanged += new System.EventHandler(this.checkBox14_CheckStateChanged);
+            this.checkBox14.CheckedChanged += new System.EventHandler(this.checkBox14_CheckStateChanged);
             //
             // checkBox13
             //
@@ -108,7 +108,7 @@ namespace LCMManaged
             this.checkBox13.Size = new System.Drawing.Size(100, 20);
             this.checkBox13.TabIndex = 14;
             this.checkBox13.Text = "13";
-            this.checkBox13.CheckStateChanged += new System.EventHandler(this.checkBox13_CheckStateChanged);
+            this.checkBox13.CheckedChanged += new System.EventHandler(this.checkBox13_CheckStateChanged);
             //
             // checkBox12
             //
@@ -117,7 +117,7 @@ namespace LCMManaged
             this.checkBox12.Size = new System.Drawing.Size(100, 20);
             this.checkBox12.TabIndex = 13;
             this.checkBox12.Text = "12";
-            this.checkBox12.CheckStateChanged += new System.EventHandler(this.checkBox12_CheckStateChanged);
+            this.checkBox12.CheckedChanged += new System.EventHandler(this.checkBox12_CheckStateChanged);
             //
             // checkBox11
             //
@@ -126,7 +126,7 @@ namespace LCMManaged
             this.checkBox11.Size = new System.Drawing.Size(100, 20);
             this.checkBox11.TabIndex = 12;
             this.checkBox11.Text = "11";
-            this.checkBox11.CheckStateChanged += new System.EventHandler(this.checkBox11_CheckStateChanged);
+            this.checkBox11.CheckedChanged += new System.EventHandler(this.checkBox11_CheckStateChanged);
             //
             // checkBox10
             //
@@ -135,7 +135,7 @@ namespace LCMManaged
             this.checkBox10.Size = new System.Drawing.Size(100, 20);
             this.checkBox10.TabIndex = 11;
             this.checkBox10.Text = "10";
-            this.checkBox10.CheckStateChanged += new System.EventHandler(this.checkBox10_CheckStateChanged);
+            this.checkBox10.CheckedChanged += new System.EventHandler(this.checkBox10_CheckStateChanged);
             //
             // checkBox9
             //
@@ -144,7 +144,7 @@ namespace LCMManaged
             this.checkBox9.Size = new System.Drawing.Size(100, 20);
             this.checkBox9.TabIndex = 10;
             this.checkBox9.Text = "9";
-            this.checkBox9.CheckStateChanged += new System.EventHandler(this.checkBox9_CheckStateChanged);
+            this.checkBox9.CheckedChanged += new System.EventHandler(this.checkBox9_CheckStateChanged);
             //
             // checkBox8
             //
@@ -153,7 +153,7 @@ namespace LCMManaged
             this.checkBox8.Size = new System.Drawing.Size(100, 20);
             this.checkBox8.TabIndex = 9;
             this.checkBox8.Text = "8";
-            this.checkBox8.CheckStateChanged += new System.EventHandler(this.checkBox8_CheckStateChanged);
+            this.checkBox8.CheckedChanged += new System.EventHandler(this.checkBox8_CheckStateChanged);
             //
             // checkBox7
             //
@@ -162,7 +162,7 @@ namespace LCMManaged
             this.checkBox7.Size = new System.Drawing.Size(100, 20);
             this.checkBox7.TabIndex = 8;
             this.checkBox7.Text = "7";
-            this.checkBox7.CheckStateChanged += new System.EventHandler(this.checkBox7_CheckStateChanged);
+            this.checkBox7.CheckedChanged += new System.EventHandler(this.checkBox7_CheckStateChanged);
             //
             // checkBox6
             //
@@ -171,7 +171,7 @@ namespace LCMManaged
             this.checkBox6.Size = new System.Drawing.Size(100, 20);
             this.checkBox6.TabIndex = 7;
             this.checkBox6.Text = "6";
-            this.checkBox6.CheckStateChanged += new System.EventHandler(this.checkBox6_CheckStateChanged);
+            this.checkBox6.CheckedChanged += new System.EventHandler(this.checkBox6_CheckStateChanged);
             //
             // checkBox5
             //
@@ -180,7 +180,7 @@ namespace LCMManaged
             this.checkBox5.Size = new System.Drawing.Size(100, 20);
             this.checkBox5.TabIndex = 6;
             this.checkBox5.Text = "5";
-            this.checkBox5.CheckStateChanged += new System.EventHandler(this.checkBox5_CheckStateChanged);
+            this.checkBox5.CheckedChanged += new System.EventHandler(this.checkBox5_CheckStateChanged);
             //
             // checkBox4
             //
@@ -189,7 +189,7 @@ namespace LCMManaged
             this.checkBox4.Size = new System.Drawing.Size(100, 20);
             this.checkBox4.TabIndex = 5;
             this.checkBox4.Text = "4";
-            this.checkBox4.CheckStateChanged += new System.EventHandler(this.checkBox4_CheckStateChanged);
+            this.checkBox4.CheckedChanged += new System.EventHandler(this.checkBox4_CheckStateChanged);
             //
             // checkBox3
             //
@@ -198,7 +198,7 @@ namespace LCMManaged
             this.checkBox3.Size = new System.Drawing.Size(100, 20);
             this.checkBox3.TabIndex = 4;
             this.checkBox3.Text = "3";
-            this.checkBox3.CheckStateChanged += new System.EventHandler(this.checkBox3_CheckStateChanged);
+            this.checkBox3.CheckedChanged += new System.EventHandler(this.checkBox3_CheckStateChanged);
             //
             // checkBox2
             //
@@ -207,7 +207,7 @@ namespace LCMManaged
             this.checkBox2.Size = new System.Drawing.Size(100, 20);
             this.checkBox2.TabIndex = 3;
             this.checkBox2.Text = "2";
-            this.checkBox2.CheckStateChanged += new System.EventHandler(this.checkBox2_CheckStateChanged);
+            this.checkBox2.CheckedChanged += new System.EventHandler(this.checkBox2_CheckStateChanged);
             //
             // checkBox1
             //
@@ -216,7 +216,7 @@ namespace LCMManaged
             this.checkBox1.Size = new System.Drawing.Size(100, 20);
             this.checkBox1.TabIndex = 2;
             this.checkBox1.Text = "1";
-            this.checkBox1.CheckStateChanged += new System.EventHandler(this.checkBox1_CheckStateChanged);
+            this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckStateChanged);
             //
             // UnselectAllcheckBox
             //

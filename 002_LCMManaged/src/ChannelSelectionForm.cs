@@ -7,9 +7,9 @@ namespace LCMManaged
     public partial class ChannelSelectionForm : Form
     {
         /// <summary>
-        /// Bit mask of allowed channels where channel n is bit n (1 &lt;&lt; n), as the handlers
-        /// set it: channel 1 is 0x0002 and channel 14 is 0x4000. Channels 1 and 14 together give
-        /// 0x4002. No box sets or clears bit 0.
+        /// Bit mask of allowed channels where channel n is bit n-1, as in the global bLRS:
+        /// channel 1 is 0x0001 and channel 14 is 0x2000. Channels 1 and 14 together give
+        /// 0x2001.
         /// </summary>
         public UInt32 channelList { get; set; }
 
@@ -19,16 +19,17 @@ namespace LCMManaged
             // Runs after InitializeComponent because the controls it labels are created there. It
             // replaces the designer's default English text.
             InitializeMUIStrings();
+            UInt32 currentChannels = GlobalSetting.Instance.getbLRS();
             Int32 checkBitMask = 1;
-            for (int channelIndex = 0; channelIndex < 13; channelIndex++)
+            for (int channelIndex = 0; channelIndex < 14; channelIndex++)
             {
-                if ((channelList & checkBitMask) == checkBitMask)
+                if ((currentChannels & checkBitMask) == checkBitMask)
                 {
-                    // Setting Checked raises that box's CheckStateChanged handler, which writes
-                    // the same bit back into channelList.
+                    // Setting Checked raises that box's CheckedChanged handler, which writes
+                    // the same bit into channelList.
                     SetCheckBox(channelIndex + 1);
-                    checkBitMask = checkBitMask << 1;
                 }
+                checkBitMask = checkBitMask << 1;
             }
             Program.SetWindowSize(this);
             Program.SetWindowLocation(this);
@@ -186,21 +187,21 @@ namespace LCMManaged
 
         private void checkBox1_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0002, checkBox1.Checked);
+            handleSettingChange(0x0001, checkBox1.Checked);
         }
 
         private void checkBox14_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x4000, checkBox14.Checked);
+            handleSettingChange(0x2000, checkBox14.Checked);
         }
 
         private void checkBox13_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x2000, checkBox13.Checked);
+            handleSettingChange(0x1000, checkBox13.Checked);
         }
 
         /// <summary>
-        /// After every box is ticked, bits 1 to 14 are set, which is 0x7FFE. Both select boxes are
+        /// After every box is ticked, bits 0 to 13 are set, which is 0x3FFF. Both select boxes are
         /// then reset to unchecked so they behave like buttons and look the same on every click.
         /// </summary>
         private void SelectAllcheckBox_Click(object sender, EventArgs e)
@@ -214,7 +215,7 @@ namespace LCMManaged
         }
 
         /// <summary>
-        /// Clears only bits 1 to 14. Bit 0 and bits above 14 keep their values.
+        /// Clears only bits 0 to 13. Bits above 13 keep their values.
         /// </summary>
         private void UnselectAllcheckBox_Click(object sender, EventArgs e)
         {
@@ -228,57 +229,57 @@ namespace LCMManaged
 
         private void checkBox2_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0004, checkBox2.Checked);
+            handleSettingChange(0x0002, checkBox2.Checked);
         }
 
         private void checkBox3_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0008, checkBox3.Checked);
+            handleSettingChange(0x0004, checkBox3.Checked);
         }
 
         private void checkBox4_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0010, checkBox4.Checked);
+            handleSettingChange(0x0008, checkBox4.Checked);
         }
 
         private void checkBox5_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0020, checkBox5.Checked);
+            handleSettingChange(0x0010, checkBox5.Checked);
         }
 
         private void checkBox6_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0040, checkBox6.Checked);
+            handleSettingChange(0x0020, checkBox6.Checked);
         }
 
         private void checkBox7_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0080, checkBox7.Checked);
+            handleSettingChange(0x0040, checkBox7.Checked);
         }
 
         private void checkBox8_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0100, checkBox8.Checked);
+            handleSettingChange(0x0080, checkBox8.Checked);
         }
 
         private void checkBox9_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0200, checkBox9.Checked);
+            handleSettingChange(0x0100, checkBox9.Checked);
         }
 
         private void checkBox10_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0400, checkBox10.Checked);
+            handleSettingChange(0x0200, checkBox10.Checked);
         }
 
         private void checkBox11_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x0800, checkBox11.Checked);
+            handleSettingChange(0x0400, checkBox11.Checked);
         }
 
         private void checkBox12_CheckStateChanged(object sender, EventArgs e)
         {
-            handleSettingChange(0x1000, checkBox12.Checked);
+            handleSettingChange(0x0800, checkBox12.Checked);
         }
     }
 }

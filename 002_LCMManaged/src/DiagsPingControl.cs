@@ -135,12 +135,13 @@ namespace LCMManaged
         private delegate void PingEventHandlerDelegate(WifiPingResultsEventArgs e);
         /// <summary>
         /// Results arrive from the ping manager, which may raise them off the UI thread. The
-        /// handler checks IsDisposed first because BeginInvoke on a disposed control throws.
+        /// handler checks IsDisposed and IsHandleCreated first because BeginInvoke on a disposed
+        /// control, or on one whose window is not created yet, throws.
         /// </summary>
         private void _wifiPingManager_WPM_WifiPingResultEventHandler(WifiPingResultsEventArgs e)
         {
-            // Ensure we don't send messages after the form is degenerated
-            if (IsDisposed)
+            // Ensure we don't send messages before the window exists or after the form is degenerated
+            if (IsDisposed || !IsHandleCreated)
             {
                 return;
             }
@@ -202,8 +203,8 @@ namespace LCMManaged
         private delegate void StatusEventHandlerDelegate(WifiStatusEventArgs e);
         private void _DisplayPingsControl_StatusEventHandler(WifiStatusEventArgs e)
         {
-            // Ensure we don't send messages after the form is degenerated
-            if (IsDisposed)
+            // Ensure we don't send messages before the window exists or after the form is degenerated
+            if (IsDisposed || !IsHandleCreated)
             {
                 return;
             }
@@ -671,6 +672,7 @@ namespace LCMManaged
             this.payloadComboBox.Anchor = System.Windows.Forms.AnchorStyles.None;
             this.payloadComboBox.Location = new System.Drawing.Point(151, 158);
             this.payloadComboBox.Name = "payloadComboBox";
+            this.payloadComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.payloadComboBox.Size = new System.Drawing.Size(86, 23);
             this.payloadComboBox.TabIndex = 16;
             // 

@@ -161,7 +161,7 @@ namespace LCMManaged
 			if (status.cardState == SDK.CARDSTATE.CARD_ASSOCIATED) {
 				// This text is only a fallback; when a client IP is present it is replaced below
 				// by an authentication-specific message.
-				WifiStatusLabel.Text = Program.GetString("Status") + ": " + DisplayTranslation.getWifiStatus (status.cardState) + " " + Program.GetString("TO") + " " + status.configName;
+				WifiStatusLabel.Text = Program.GetString("STATUS") + ": " + DisplayTranslation.getWifiStatus (status.cardState) + " " + Program.GetString("TO") + " " + status.configName;
 
 				// An all-zero address means no address has been assigned yet, so dashes are shown
 				// instead of 0.0.0.0.

@@ -312,6 +312,7 @@ namespace LCMManaged
       //
       this.debugcomboBox.Location = new System.Drawing.Point( 106, 33 );
       this.debugcomboBox.Name = "debugcomboBox";
+      this.debugcomboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
       this.debugcomboBox.Size = new System.Drawing.Size( 131, 23 );
       this.debugcomboBox.TabIndex = 2;
       this.debugcomboBox.SelectedIndexChanged += new System.EventHandler( this.debugcomboBox_SelectedIndexChanged );

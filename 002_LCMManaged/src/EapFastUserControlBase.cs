@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
 using LayoutManager;
-using TaldaviaLCM;
 
 
 

@@ -124,7 +124,7 @@ namespace LCMManaged
             // 
             // OpenFilebutton
             // 
-            this.OpenFilebutton.Location = new System.Drawing.Point(270, 3);
+            this.OpenFilebutton.Location = new System.Drawing.Point(206, 3);
             this.OpenFilebutton.Name = "OpenFilebutton";
             this.OpenFilebutton.Size = new System.Drawing.Size(31, 23);
             this.OpenFilebutton.TabIndex = 6;
@@ -159,7 +159,7 @@ namespace LCMManaged
             // 
             this.filenametextBox.Location = new System.Drawing.Point(3, 3);
             this.filenametextBox.Name = "filenametextBox";
-            this.filenametextBox.Size = new System.Drawing.Size(234, 23);
+            this.filenametextBox.Size = new System.Drawing.Size(200, 23);
             this.filenametextBox.TabIndex = 2;
             // 
             // executePanel

@@ -1,5 +1,3 @@
-using LrdSDK;
-
 using System.Linq;
 
 namespace LCMManaged

@@ -338,6 +338,10 @@ namespace LCMManaged
 
     private void MainWindowForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
     {
+      // Only the Wi-Fi controls' panels are on the form, so the form never disposes the controls;
+      // disposing them here ends their status subscriptions before the panels are gone.
+      _StatusWifiControl.Dispose();
+      _ConfigWifiControl.Dispose();
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Taldavia.WIFI.SDK;
+using Taldavia.WIFI; using static Taldavia.WIFI.SDK;
 
 using System.Collections.Generic;
 using System.Windows.Forms;

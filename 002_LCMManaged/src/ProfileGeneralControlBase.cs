@@ -137,7 +137,10 @@ namespace LCMManaged
                     eapUserPasswordControl.Hide();
                     pskInputControl.Hide();
                     if (_profileUIManager.IsStaticWep())
+                    {
+                        wepInputControl.PopulateWepControls();
                         wepInputControl.Show();
+                    }
                     break;
                 case AUTHENTICATION_TYPE.LEAP:
                     eapLeapControl.Show();

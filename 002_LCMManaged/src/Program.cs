@@ -54,7 +54,7 @@ namespace LCMManaged
             if (IsInstanceRunning())
             {
                 // Find previous instance window and bring it to the foreground
-                int handle = InteropMessage.FindWindow(null, "Contoso Connection Manager");
+                int handle = InteropMessage.FindWindow(null, "Taldavia Connection Manager");
                 // FindWindow returns zero when no window has that caption, so focus is only passed
                 // when one was found.
                 if (handle > 0)
@@ -64,7 +64,7 @@ namespace LCMManaged
 
             // OpenSubKey returns null when the key is absent; then maxVal and minVal stay null and
             // both window buttons are hidden.
-            regKeyLCM = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Contoso\\LCM");
+            regKeyLCM = Registry.LocalMachine.OpenSubKey(Properties.Resources.SOFTWARE_TALDAVIA_LCM);
 
             TorvoDorClass.IBInitialize(TorvoDorClass.IBComponentID.LRDGW);
             TorvoDorClass.IBlogdata("Program begin...\r\n", TorvoDorClass.Trace_Level.Information);

@@ -233,27 +233,5 @@ namespace LCMManaged
             return GetRegistryDword(Properties.Resources.SOFTWARE_TALDAVIA_LCM, "fontHeight", ref fontHeight, fontHeight);
         }
         #endregion
-
-        #region uibitmask
-        /// <summary>
-        /// Values are sequential from 1 (STATUS_TAB = 1 up to GLOBALS_ORDER = 8). They serve only
-        /// as lookup keys for registry value names, not as bit flags.
-        /// </summary>
-        public enum UIBitmask
-        {
-            STATUS_TAB = 0x01,
-            STATUS_ORDER,
-
-            CONFIG_TAB,
-            CONFIG_ORDER,
-
-            DIAG_TAB,
-            DIAG_ORDER,
-
-            GLOBALS_TAB,
-            GLOBALS_ORDER
-        }
-
-        #endregion uibitmask
     }
 }

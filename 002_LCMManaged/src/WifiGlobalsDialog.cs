@@ -7,7 +7,7 @@ namespace LCMManaged
     using System.Text.RegularExpressions;
     using System.ComponentModel;
     using LayoutManager;
-    using Taldavia.WIFI.SDK;
+    using static Taldavia.WIFI.SDK;
 
     /// <summary>
     /// Summary description for WifiGlobals.
@@ -26,7 +26,7 @@ namespace LCMManaged
         private GlobalsChannelControl _channelControl;
         private GlobalsMiscControl _miscControl;
 
-        private static GlobalSetting globalSettings;
+        private static GlobalSetting globalSettings = GlobalSetting.Instance;
         private void InitializeMUIStrings()
         {
             /* button */
@@ -295,63 +295,63 @@ namespace LCMManaged
 
             switch ((GlobalItemTag)itemTag)
             {
-                case GlobalItemTag.GLOBAL_ROAM_TRIGGER:
+                case GlobalItemTag.ROAM_TRIGGER_ITEM:
                     ret = globalSettings.setRoamTrigger((ROAM_TRIG)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_ROAM_DELTA:
+                case GlobalItemTag.ROAM_DELTA_ITEM:
                     ret = globalSettings.setRoamDelta((ROAM_DELTA)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_ROAM_PERIOD:
+                case GlobalItemTag.ROAM_PERIOD_ITEM:
                     ret = globalSettings.setRoamPeriod((ROAM_PERIOD)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_BLRS:
+                case GlobalItemTag.BG_CHANNEL_ITEM:
                     ret = globalSettings.setbLRS((uint)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_DFS_CHANNELS:
+                case GlobalItemTag.DFS_CHANNEL_ITEM:
                     ret = globalSettings.setDFS((DFS_CHANNELS)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_ADHOC_ENALBE:
+                case GlobalItemTag.ADHOC_CHANNEL_ITEM:
                     ret = globalSettings.setAdHoc((uint)Value);
                     break;
-                case GlobalItemTag.GLOBAL_AGG_SCAN:
+                case GlobalItemTag.AGGRESSIVE_SCAN_ITEM:
                     ret = globalSettings.setAgressiveScan((uint)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_CCX:
+                case GlobalItemTag.CCX_FEATURES_ITEM:
                     ret = globalSettings.setCCXFeatures((CCX_FEATURES)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_ADHOC_NETWORKING:
-                    ret = globalSettings.setAdHoc((uint)Value);
+                case GlobalItemTag.WME_ITEM:
+                    ret = globalSettings.setWME((uint)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_TTLS_INNER:
+                case GlobalItemTag.TTLS_INNER_ITEM:
                     ret = globalSettings.setTTLSMethod((TTLS_INNER_METHOD)Value);
                     break;
-                case GlobalItemTag.GLOBAL_PMK:
+                case GlobalItemTag.PMK_CACHE_ITEM:
                     ret = globalSettings.setPMKCaching((uint)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_TX_DIVERSITY:
+                case GlobalItemTag.TX_DIVERSITY_ITEM:
                     ret = globalSettings.setTXDiversity((TX_DIV)(Value));
                     break;
 
-                case GlobalItemTag.GLOBAL_RX_DIVERSITY:
+                case GlobalItemTag.RX_DIVERSITY_ITEM:
                     ret = globalSettings.setRXDiversity((RX_DIV)(Value));
                     break;
-                case GlobalItemTag.GLOBAL_LED:
+                case GlobalItemTag.LED_ITEM:
                     ret = globalSettings.setLED((uint)Value);
                     break;
 
-                case GlobalItemTag.GLOBAL_TRAYICON:
+                case GlobalItemTag.TRAY_ICON_ITEM:
                     ret = globalSettings.trayIcon((uint)Value);
                     break;
-                case GlobalItemTag.GLOBAL_AUTO_CONFIG:
+                case GlobalItemTag.AUTO_PROF_ITEM:
                     // Only bit 0x0001 of the auto-profile value is changed, and the other bits are
                     // written back unchanged. With a current value of 0x6, Value 1 gives 0x7, and
                     // Value 0 with 0x7 gives 0x6.
@@ -366,7 +366,7 @@ namespace LCMManaged
 
                     break;
 
-                case GlobalItemTag.GLOBAL_AUTH_SERVER:
+                case GlobalItemTag.AUTH_SERVER_ITEM:
                     ret = globalSettings.setAuthServer((uint)Value);
                     break;
 

@@ -222,11 +222,11 @@ namespace LCMManaged
             uint numberOfItems = e.list[0].NumberOfItems;
             int count = 0;
             bool flag = false;
-            // The row count is taken once. If the list was empty when the batch arrived, every
-            // entry in that batch is added without a duplicate check.
-            count = this.ScanListView.Items.Count;
             for (int i = 0; i < numberOfItems; i++)
             {
+                // The row count is taken for each entry, so access points sharing an SSID give
+                // one row even in the first batch.
+                count = this.ScanListView.Items.Count;
                 flag = false;
                 // Only the first BSSID of each entry is shown.
                 ListViewItem item = new ListViewItem(e.list[i].Bssid[0].ssid.ToString());

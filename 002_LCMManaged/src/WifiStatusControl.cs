@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.ComponentModel;
-using Taldavia.WIFI.SDK;
+using static Taldavia.WIFI.SDK;
 using System.Drawing;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
@@ -168,7 +168,7 @@ namespace LCMManaged
 
             // Marshals onto the UI thread, because the event can be raised from another thread and
             // labels may only be changed on the thread that created them.
-            BeginInvoke(new MainForm_StatusEventHandlerDelegate(_MainForm_StatusEventHandlerWorker), new object[] { e });
+            StatusWifiControlPanel.BeginInvoke(new MainForm_StatusEventHandlerDelegate(_MainForm_StatusEventHandlerWorker), new object[] { e });
         }
         private void _MainForm_StatusEventHandlerWorker(WifiStatusEventArgs e)
         {

@@ -4,7 +4,6 @@ using LayoutManager;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.Samples.PocketOutlook.DatePicker;
 using LCMManaged.Properties;
 using BT_REMOTE_DEVICE_STATUS = Taldavia.Bluetooth.SDKBT.BT_REMOTE_DEVICE_STATUS;
 using BT_DEVICE = Taldavia.Bluetooth.SDKBT.BT_DEVICE;
@@ -641,11 +640,11 @@ namespace LCMManaged.Bluetooth
         private void devicesTreeView_BeforeCollapse(object sender,
                                                     TreeViewCancelEventArgs e)
         {
-            if(devicesTreeView.SelectedNode.Parent == null)
+            if(e.Node.Parent == null)
             {
                 e.Cancel = true;
                 devicesTreeView.SelectedNode =
-                    devicesTreeView.SelectedNode.Nodes[0];
+                    e.Node.Nodes[0];
             }
         }
 

@@ -373,7 +373,7 @@ namespace LCMManaged.Bluetooth
         /// </summary>
         private void InquiryTimerTask(object ProgressBar)
         {
-            ProgressBar progressBar = (ProgressBar)ProgressBar;
+            System.Windows.Forms.ProgressBar progressBar = (System.Windows.Forms.ProgressBar)ProgressBar;
             // Ticks come every 1000 ms from 0 s with timerCount reset to 1, so tick n shows 6 * (n
             // + 2). That is 12 at 0 s and 96 at 14 s; at 15 s the 102 is clamped, so the bar fills
             // over inquiryTimeout.
@@ -445,14 +445,14 @@ namespace LCMManaged.Bluetooth
                 this.isBondingSuccessful = true;
                 uint num_sdp_results = 0;
                 num_sdp_results = this.inquiryResult.servicesResult.numSDPResults;
+                //Update the device name for the correct serial number in the list
+                this.inquiryResult.deviceName = results.btDevice.deviceName;
+
                 // Services come from the inquiry's SDP results, not from the bonding result.
                 if (num_sdp_results > 0)
                 {
                     AddRemoteServiceToRegistry();
                 }
-
-                //Update the device name for the correct serial number in the list
-                this.inquiryResult.deviceName = results.btDevice.deviceName;
 
                 // Close is queued to the UI thread.
                 base.BeginInvoke(new Action(delegate { this.Close(); }));

@@ -16,8 +16,8 @@ namespace LCMManaged.Bluetooth
         private string _deviceName;
 
         /// <summary>
-        /// Captured at construction so the local modify call looks up the service by its original
-        /// name even after ServiceName is changed.
+        /// The name the stack knows, captured at construction and after each save, so the local
+        /// modify call looks up the service by it even after ServiceName is changed.
         /// </summary>
         private string _serviceName = "";
 
@@ -126,8 +126,7 @@ namespace LCMManaged.Bluetooth
 
         /// <summary>
         /// A device name selects the remote call, which looks up the current service name;
-        /// otherwise the local call uses the name captured at construction and passes the structure
-        /// by ref.
+        /// otherwise the local call uses the name the stack knows and passes the structure by ref.
         /// </summary>
         public bool ModifyService ()
         {
@@ -140,7 +139,10 @@ namespace LCMManaged.Bluetooth
             else
             {
                 if (SDKBT.LRD_BT_ModifyLocalServiceByName (_serviceName, ref _service) == SDKBT.LRDBTERR.LRDBT_OK)
+                {
+                    _serviceName = _service.serviceName;
                     return true;
+                }
             }
             return false;
         }
