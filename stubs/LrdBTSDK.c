@@ -761,7 +761,7 @@ int LRD_BT_GetRemoteServiceByName(const char *name, const char *service, BT_SERV
     END(BT_SUCCESS);
 }
 
-/* Stores the service; without a name it is named after its type, numbered when that is taken. */
+/* Stores the service, named after its type (numbered when that is taken); the name comes back in svc. */
 int LRD_BT_AddRemoteService(const char *name, BT_SERVICE *svc)
 {
     if (!svc) return LRDBT_INVALID_PARAMETER;
@@ -771,19 +771,14 @@ int LRD_BT_AddRemoteService(const char *name, BT_SERVICE *svc)
     if (d->nsvc >= MAX_SERVICES) END(LRDBT_FAIL);
     service_t s;
     memset(&s, 0, sizeof s);
-    copy_text(s.name, sizeof s.name, svc->serviceName);
-    if (s.name[0]) {
-        if (find_service(d->svc, d->nsvc, s.name)) END(LRDBT_INVALID_PARAMETER);
-    } else {
-        char base[MAX_SERVICE_NAME];
-        if (type_name(svc->serviceType)) snprintf(base, sizeof base, "%s", type_name(svc->serviceType));
-        else snprintf(base, sizeof base, "Service 0x%04X", (unsigned)svc->serviceType);
-        snprintf(s.name, sizeof s.name, "%s", base);
-        for (int k = 2; find_service(d->svc, d->nsvc, s.name); k++) {
-            char numbered[2 * MAX_SERVICE_NAME];
-            snprintf(numbered, sizeof numbered, "%s %d", base, k);
-            copy_text(s.name, sizeof s.name, numbered);
-        }
+    char base[MAX_SERVICE_NAME];
+    if (type_name(svc->serviceType)) snprintf(base, sizeof base, "%s", type_name(svc->serviceType));
+    else snprintf(base, sizeof base, "Service 0x%04X", (unsigned)svc->serviceType);
+    snprintf(s.name, sizeof s.name, "%s", base);
+    for (int k = 2; find_service(d->svc, d->nsvc, s.name); k++) {
+        char numbered[2 * MAX_SERVICE_NAME];
+        snprintf(numbered, sizeof numbered, "%s %d", base, k);
+        copy_text(s.name, sizeof s.name, numbered);
     }
     s.type = svc->serviceType;
     s.enabled = svc->isEnabled;

@@ -9,7 +9,7 @@
  *                                    previous log, TorvoDorLog.previous.txt.
  *   IBGet/SetComponentTraceLevel, IBGet/SetBrokerOutputDestination, IBGet/SetBrokerControlFLags -
  *                                    kept in $LCM_STATE_DIR/broker.txt. A component never set
- *                                    follows the broker's own level (IB_ID_BROKER, default Low).
+ *                                    follows the broker's own level (IB_ID_BROKER, default Medium).
  *                                    Flag IBFLAGS_ERROR is set when a log line cannot be written;
  *                                    flag IB_TRACE_DEBUG_OUT_MASK copies every line to debug output.
  *   IBCheckForBrokerPresent        - the broker is present when its state folder is usable.
@@ -29,6 +29,7 @@
 #define IB_MAX_ID 13
 #define IB_ID_BROKER 1
 #define IB_TRACE_LEVEL_LOW 1
+#define IB_TRACE_LEVEL_MED 2
 #define IB_TRACE_TO_FILE 0
 #define IB_TRACE_TO_DEBUG 1
 #define IB_TRACE_TO_CONSOLE 2
@@ -75,7 +76,7 @@ static void load_state(struct broker_state *st)
     FILE *f;
     for (a = 0; a < IB_MAX_ID; a++)
         st->level[a] = -1;
-    st->level[IB_ID_BROKER] = IB_TRACE_LEVEL_LOW;
+    st->level[IB_ID_BROKER] = IB_TRACE_LEVEL_MED;
     st->dest = IB_TRACE_TO_FILE;
     st->flags = 0;
     state_path(path, sizeof path, "broker.txt");

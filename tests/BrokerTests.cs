@@ -30,7 +30,7 @@ namespace Tests
                 TorvoDorClass.IBlogdata(new string('d', 150), TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
                 TorvoDorClass.IBlogerror("an error");
                 TorvoDorClass.IBlogforce("forced");
-                // the broker keeps Low lines only until the level is raised
+                // lines above the broker's level (Medium at first) are dropped
                 TorvoDorClass.IBlogdata("detail", TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_HI);
                 TorvoDorClass.IBDeinitialize();
                 TorvoDorClass.IBlogdata("after", TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
@@ -48,7 +48,7 @@ namespace Tests
             {
                 Assert.True(TorvoDorClass.IBCheckForBrokerPresent());
                 Assert.NotEqual(0, TorvoDorClass.IBGetVersion());
-                Assert.Equal(1, TorvoDorClass.IBGetComponentTraceLevel(TorvoDorClass.IBComponentID.IB_ID_LCM));
+                Assert.Equal(2, TorvoDorClass.IBGetComponentTraceLevel(TorvoDorClass.IBComponentID.IB_ID_LCM));
                 TorvoDorClass.IBSetComponentTraceLevel(TorvoDorClass.IBComponentID.IB_ID_LCM, 3);
                 Assert.Equal(3, TorvoDorClass.IBGetComponentTraceLevel(TorvoDorClass.IBComponentID.IB_ID_LCM));
                 TorvoDorClass.IBSetBrokerControlFLags(TorvoDorClass.IB_TRACE_DEBUG_OUT_MASK);

@@ -77,10 +77,6 @@ namespace LCMManaged
       _statusTabPage = new TabPage();
       _configTabPage = new TabPage();
       _aboutTabPage = new TabPage();
-      _StatusWifiControl = new WifiStatusControl();
-      _ConfigWifiControl = new WifiConfiguartionControl();
-      _aboutControl = new AboutUserControl();
-
       // get a state manager
       _stateManager = StateClass.Instance;
       // get the global configuration manager
@@ -102,6 +98,10 @@ namespace LCMManaged
       // Runs before the tab pages are built, so a first-run profile and settings refresh is done
       // before any control reads them.
       CheckConfiguration();
+
+      _StatusWifiControl = new WifiStatusControl();
+      _ConfigWifiControl = new WifiConfiguartionControl();
+      _aboutControl = new AboutUserControl();
 
       //setup wifi and bluetooth panels for tab pages
       InitializeTabPages();
