@@ -62,7 +62,7 @@ namespace Tests
             return queue;
         }
 
-        static StateFolder Radio() { var s = new StateFolder(); s.Write("bt-air.txt", Air); SDKBT.LRD_BT_RegisterWithStack(); return s; }
+        static StateFolder Radio() { var s = new StateFolder(); s.Write("bt-air.txt", Air); SDKBT.LRD_BT_RegisterWithStack(); GlobalSetting.Instance.RefreshGlobalSettings(); return s; }
 
         static string Pair(string address, params T[] services)
         {

@@ -70,7 +70,7 @@ namespace Tests
 
         static SDK.SDCConfig Stored(string name, bool exists = true)
         {
-            SDK.SDCConfig c = new SDK.SDCConfig();
+            var c = new SDK.SDCConfig();
             Assert.Equal(exists, SDK.GetConfig(name, ref c) == SDK.SDCERR.SDCERR_SUCCESS);
             return c;
         }
@@ -80,7 +80,7 @@ namespace Tests
             StateFolder s = new StateFolder();
             foreach (string name in new[] { "Office", "Lab" })
             {
-                SDK.SDCConfig c = new SDK.SDCConfig();
+                var c = new SDK.SDCConfig();
                 SDK.CreateConfig(ref c);
                 c.configName = name;
                 c.SSID = name.ToLower() + "-net";
@@ -101,6 +101,7 @@ namespace Tests
         static ComboBox Combo(WifiProfileDialogBase d) { return Get<ComboBox>(d, "profileComboBox"); }
         static T Gen<T>(WifiProfileDialogBase d, string name) { return Get<T>(Get<ProfileGeneralControlBase>(d, "generalControl"), name); }
         static TextBox Box(object panel, string name) { return Get<TextBox>(panel, name); }
+        static Button Btn(object d, string name) { return Get<Button>(d, name); }
 
         static void Security(WifiProfileDialogBase d, W wpa, E enc, A auth)
         {
@@ -113,7 +114,7 @@ namespace Tests
         public void Open_ActiveSelected_ThirdPartyHasOnlyAdvanced()
         {
             using (Radio())
-            using (WifiProfileDialogLandscape d = Open())
+            using (var d = Open())
             {
                 ComboBox combo = Combo(d);
                 Assert.Equal("Office", combo.Text);
@@ -121,7 +122,7 @@ namespace Tests
                 combo.SelectedIndex = combo.Items.Count - 1;
                 Assert.Equal(S("THIRDPARTYCONFIG"), combo.Text);
                 Assert.Equal(1, Get<TabControl>(d, "profileTabControl").TabPages.Count);
-                Assert.False(Get<Button>(d, "renameButton").Enabled || Get<Button>(d, "deleteButton").Enabled);
+                Assert.False(Btn(d, "renameButton").Enabled || Btn(d, "deleteButton").Enabled);
             }
         }
 
@@ -129,23 +130,21 @@ namespace Tests
         public void AddRenameSaveDelete_ReachTheRadio()
         {
             using (Radio())
-            using (WifiProfileDialogLandscape d = Open())
+            using (var d = Open())
             {
                 Answer(Type(""), Reply(DialogResult.OK), Type("Lab"), Reply(DialogResult.OK), Type("Home"));
                 Click(d, "addButton_Click");
                 Assert.Equal(2, messages.Count);
                 Assert.Equal("Home", Combo(d).Text);
                 Stored("Home");
-
                 Gen<TextBox>(d, "ssidTextBox").Text = "home-net";
                 Answer(Type("House"));
                 Click(d, "renameButton_Click");
                 Assert.Equal("House", Combo(d).Text);
                 Stored("Home", false);
-                Assert.True(Get<Button>(d, "saveButton").Enabled);
+                Assert.True(Btn(d, "saveButton").Enabled);
                 Click(d, "saveButton_Click");
                 Assert.Equal("home-net", Stored("House").SSID);
-
                 Click(d, "deleteButton_Click");
                 Assert.Equal(-1, Combo(d).Items.IndexOf("House"));
                 Stored("House", false);
@@ -156,7 +155,7 @@ namespace Tests
         public void UnsavedChanges_CancelStays_DiscardDrops()
         {
             using (Radio())
-            using (WifiProfileDialogLandscape d = Open())
+            using (var d = Open())
             {
                 ComboBox combo = Combo(d);
                 Gen<TextBox>(d, "ssidTextBox").Text = "changed";
@@ -164,12 +163,10 @@ namespace Tests
                 combo.SelectedIndex = 1;
                 Assert.Equal("Office", combo.Text);
                 Assert.Equal(S("WARN_CHANGES_NOT_SAVED_SAVE_NOW"), messages[0]);
-
                 CancelEventArgs closing = new CancelEventArgs();
                 Answer(Reply(DialogResult.Cancel));
                 Click(d, "WifiProfileDialog_Closing", closing);
                 Assert.True(closing.Cancel);
-
                 Answer(Reply(DialogResult.No));
                 combo.SelectedIndex = 1;
                 combo.SelectedIndex = 0;
@@ -183,14 +180,13 @@ namespace Tests
         {
             using (Radio())
             {
-                using (WifiProfileDialogLandscape d = Open())
+                using (var d = Open())
                 {
                     Security(d, W.WPA, E.NONE, A.PSK);
                     Answer(Reply(DialogResult.OK));
                     Click(d, "saveButton_Click");
                     Assert.Equal(S("ERR_ENCRYPT_FOR_WPA"), messages[0]);
-                    Assert.True(Get<Button>(d, "saveButton").Enabled);
-
+                    Assert.True(Btn(d, "saveButton").Enabled);
                     Security(d, W.WPA2, E.AES_CCMP, A.PEAPMSCHAP);
                     object panel = Gen<object>(d, "eapUserPasswordControl");
                     Box(panel, "eapPanelUserNameTextBox").Text = "alice";
@@ -198,7 +194,7 @@ namespace Tests
                     Click(d, "saveButton_Click");
                 }
                 Assert.Equal(WT.WEPTYPE_WPA2_AES_8021X, Stored("Office").wepType);
-                using (WifiProfileDialogLandscape d = Open())
+                using (var d = Open())
                 {
                     Assert.Equal((int)A.PEAPMSCHAP, Gen<ComboBox>(d, "authenticationComboBox").SelectedIndex);
                     object panel = Gen<object>(d, "eapUserPasswordControl");
@@ -214,7 +210,7 @@ namespace Tests
         {
             using (Radio())
             {
-                using (WifiProfileDialogLandscape d = Open())
+                using (var d = Open())
                 {
                     Security(d, W.WPA2, E.AES_CCMP, A.EAPTTLS);
                     object panel = Gen<object>(d, "eapUserPasswordControl");
@@ -229,7 +225,7 @@ namespace Tests
                     Click(d, "saveButton_Click");
                 }
                 Assert.Equal(SDK.CERTLOCATION.CL_FILE, Stored("Office").caCertLocation);
-                using (WifiProfileDialogLandscape d = Open())
+                using (var d = Open())
                     Assert.Equal("ca.pem", Box(Gen<object>(d, "eapUserPasswordControl"), "eapPanelCaCertTextBox").Text);
             }
         }
@@ -238,18 +234,17 @@ namespace Tests
         public void AdvancedTab_SavedWithTheProfile()
         {
             using (Radio())
-            using (WifiProfileDialogLandscape d = Open())
+            using (var d = Open())
             {
                 object adv = Get<object>(d, "advancedControl");
                 Action<string, string> choose = (box, item) => { ComboBox b = Get<ComboBox>(adv, box); b.SelectedIndex = b.Items.IndexOf(item); };
                 choose("authTypeComboBox", "SHARED");
-                Assert.True(Get<Button>(d, "saveButton").Enabled);
+                Assert.True(Btn(d, "saveButton").Enabled);
                 Box(adv, "clientNameTextBox").Text = "scanner7";
                 choose("txPowerComboBox", "50");
                 choose("powerSaveComboBox", "FAST");
                 choose("radioModeComboBox", "A ONLY");
                 Click(d, "saveButton_Click");
-
                 SDK.SDCConfig c = Stored("Office");
                 Assert.Equal("scanner7", c.clientName);
                 Assert.Equal(50, c.txPower);
@@ -261,7 +256,7 @@ namespace Tests
 
         static void SetAdmin(uint adminOverride)
         {
-            SDK.SDCGlobalConfig g = new SDK.SDCGlobalConfig();
+            var g = new SDK.SDCGlobalConfig();
             SDK.GetGlobalSettings(ref g);
             g.adminOverride = adminOverride;
             g.adminPassword.buffer = new byte[SDK.CRYPT_BUFFER_SIZE];
@@ -276,7 +271,7 @@ namespace Tests
             using (Radio())
             {
                 SetAdmin(0);
-                using (WifiProfileDialogLandscape d = Open())
+                using (var d = Open())
                 {
                     TextBox ssid = Gen<TextBox>(d, "ssidTextBox");
                     Click(d, "adminLoginPictureBox_Click");
@@ -287,21 +282,21 @@ namespace Tests
                     Assert.False(ssid.Enabled);
                     Answer(Type("letmein"));
                     Click(d, "adminLoginPictureBox_Click");
-                    Assert.True(ssid.Enabled && Get<Button>(d, "addButton").Enabled);
+                    Assert.True(ssid.Enabled && Btn(d, "addButton").Enabled);
                 }
                 SetAdmin(1);
                 StateClass.Instance.SetAdminMode(false);
-                using (WifiProfileDialogLandscape d = new WifiProfileDialogLandscape())
+                using (var d = new WifiProfileDialogLandscape())
                 {
                     Assert.False(Get<PictureBox>(d, "adminLoginPictureBox").Enabled);
-                    Assert.True(Get<Button>(d, "renameButton").Enabled);
+                    Assert.True(Btn(d, "renameButton").Enabled);
                 }
             }
         }
 
         static Profile NewProfile(W wpa, E enc, A auth)
         {
-            SDK.SDCConfig c = new SDK.SDCConfig();
+            var c = new SDK.SDCConfig();
             SDK.CreateConfig(ref c);
             Profile p = new Profile(c);
             p.SetWPAType(wpa);

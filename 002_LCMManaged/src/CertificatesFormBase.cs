@@ -36,6 +36,7 @@ namespace LCMManaged
         private string certificateName = "";
 
         private LayoutManager.LayoutControl _certificatesLayoutManagerControl;
+        private LayoutManager.LayoutControl _radioButtonLayoutManagerControl;
 
         public CertificatesFormBase()
         {
@@ -60,6 +61,11 @@ namespace LCMManaged
             this._certificatesLayoutManagerControl.Dock = DockStyle.Fill;
             this.Controls.Add(this._certificatesLayoutManagerControl);
             this._certificatesLayoutManagerControl.AddControlsToLayout(this);
+
+            this._radioButtonLayoutManagerControl = new LayoutManager.LayoutControl(new LayoutManager.RubberLayout());
+            this._radioButtonLayoutManagerControl.Dock = DockStyle.Fill;
+            this.radioButtonPanel.Controls.Add(this._radioButtonLayoutManagerControl);
+            this._radioButtonLayoutManagerControl.AddControlsToLayout(this.radioButtonPanel);
         }
 
         /// <summary>
