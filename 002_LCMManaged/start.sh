@@ -1,5 +1,5 @@
 #!/bin/sh
-# Starts the program (build it first: see README) with the stand-ins and the shipped settings.
+# Starts the program (built first when it is not) with the stand-ins and the shipped settings.
 #   002_LCMManaged/start.sh [state-folder]
 # State folder of the stand-ins: the argument, else $LCM_STATE_DIR, else ~/.lcm-state.
 # Registry: $MONO_REGISTRY_PATH, else <state-folder>/registry; seeded from 002_LCMManaged/registry
@@ -9,13 +9,10 @@ if [ -z "$DISPLAY" ]; then
     exec xvfb-run -a "$0" "$@"
 fi
 exe=""
+[ -f "$here/bin/Debug/net48/LCMManaged.exe" ] || dotnet build "$here/../LCM.sln" >&2 || exit 1
 for c in Debug Release; do
     [ -z "$exe" ] && [ -f "$here/bin/$c/net48/LCMManaged.exe" ] && exe="$here/bin/$c/net48/LCMManaged.exe"
 done
-if [ -z "$exe" ]; then
-    echo "LCMManaged.exe not built: run 'dotnet build LCM.sln' first" >&2
-    exit 1
-fi
 LCM_STATE_DIR=${1:-${LCM_STATE_DIR:-$HOME/.lcm-state}}
 mkdir -p "$LCM_STATE_DIR"
 LCM_STATE_DIR=$(cd "$LCM_STATE_DIR" && pwd)
