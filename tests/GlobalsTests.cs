@@ -134,6 +134,25 @@ namespace Tests
         }
 
         [Fact]
+        public void RadioSwitchedOff_StaysOffWhenGlobalsAreSaved()
+        {
+            using (Fresh())
+            using (WifiConfiguartionControl control = new WifiConfiguartionControl())
+            {
+                FieldInfo loaded = typeof(GlobalSetting).Assembly.GetType("LCMManaged.Program").GetField("g_formLoaded");
+                loaded.SetValue(null, true);
+                try { F<CheckBox>(control, "ConfigWifiEnableBox").CheckState = CheckState.Unchecked; }
+                finally { loaded.SetValue(null, false); }
+                using (WifiGlobalsDialog d = new WifiGlobalsDialog())
+                {
+                    Pick(d, "roaming", "roamTrigger", "-60 dBm");
+                    Call(d, "saveButton_Click");
+                }
+                Assert.Equal((SDK.ROAM_TRIG.RTRIG_60, 0u), (Radio().roamTrigger, Radio().radioState));
+            }
+        }
+
+        [Fact]
         public void RoamingAndCcxSettings_ReachTheirFields()
         {
             using (Fresh())

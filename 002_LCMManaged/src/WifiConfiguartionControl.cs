@@ -211,6 +211,8 @@ namespace LCMManaged
                 {
                     Taldavia.WIFI.SDK.RadioDisable();
                 }
+                // The cached global config takes the new radio state, so a Globals save keeps it.
+                GlobalSetting.Instance.RefreshGlobalSettings();
 
                 Cursor.Current = Cursors.Default;
 
