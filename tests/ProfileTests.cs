@@ -201,7 +201,13 @@ namespace Tests
                     Assert.Equal("alice", Box(panel, "eapPanelUserNameTextBox").Text);
                     Assert.Equal(S("PASSPHRASE_MASK"), Box(panel, "eapPanelPasswordTextBox").Text);
                     Assert.Equal("secret", ProfileUIManager.Instance.GetCurrentProfile().getEapUserPassword());
+                    Security(d, W.WPA2, E.AES_CCMP, A.PSK);
+                    Box(Gen<object>(d, "pskInputControl"), "pskTextBox").Text = "password1";
+                    Click(d, "saveButton_Click");
                 }
+                Assert.Equal(ET.EAPTYPE_NONE, Stored("Office").eapType);
+                using (var d = Open())
+                    Assert.Equal((int)A.PSK, Gen<ComboBox>(d, "authenticationComboBox").SelectedIndex);
             }
         }
 

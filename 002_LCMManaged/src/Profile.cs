@@ -425,12 +425,13 @@ namespace LCMManaged
                 this.config.wepType = WEPTYPE.WEPTYPE_CCKM_AES;
             }
 
-            // The PSK case leaves eapType as it was; every EAP case sets eapType before writing
+            // PSK and the default set eapType to NONE; every EAP case sets eapType before writing
             // its credentials.
             switch(authType)
             {
                 case AUTHENTICATION_TYPE.PSK:
                 {
+                    this.config.eapType = EAPTYPE.EAPTYPE_NONE;
                     if (!IsPskLengthValid())
                     {
                         return false;

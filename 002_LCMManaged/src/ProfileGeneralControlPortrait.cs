@@ -105,7 +105,7 @@ namespace LCMManaged
         /// <summary>
         /// The credential panels are assigned before SetupLayout places them. There are no
         /// portrait EAP-FAST and user/password panels, so the landscape ones serve, narrowed to
-        /// this control's width.
+        /// this control's width with their right-hand fields moved below the others.
         /// </summary>
         public ProfileGeneralControlPortrait()
         {
@@ -115,12 +115,29 @@ namespace LCMManaged
             eapFastControl = new EapFastUserControlLandscape(Color.Silver);
             eapUseCertControl = new EapUserCertControlPortrait(Color.Silver);
             eapUserPasswordControl = new EapUserPasswordControlLandscape(Color.Silver);
-            eapFastControl.Size = new Size(this.Size.Width, eapFastControl.Size.Height);
-            eapUserPasswordControl.Size = new Size(this.Size.Width, eapUserPasswordControl.Size.Height);
+            MoveRightFieldsBelow(eapFastControl, 134);
+            MoveRightFieldsBelow(eapUserPasswordControl, 200);
 
             SetupInstanceManagers();
             InitializeMUIStrings();
             SetupLayout(wpaComboBox, encryptionComboBox, authenticationComboBox);
+        }
+
+        /// <summary>
+        /// Moves the fields of the landscape panel that start at or right of rightColumnLeft to
+        /// the left edge, two rows lower, and fits the panel to this width. The fields lie in
+        /// panel1, the only child of the layout control that fills the panel.
+        /// </summary>
+        private void MoveRightFieldsBelow(Control eapControl, int rightColumnLeft)
+        {
+            foreach (Control field in eapControl.Controls[0].Controls[0].Controls)
+            {
+                if (field.Left >= rightColumnLeft)
+                {
+                    field.Location = new Point(field.Left - rightColumnLeft + 3, field.Top + 48);
+                }
+            }
+            eapControl.Size = new Size(this.Size.Width, eapControl.Size.Height + 48);
         }
     }
 }

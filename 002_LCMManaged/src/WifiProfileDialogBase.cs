@@ -204,6 +204,9 @@ namespace LCMManaged
                 if (this.profileTabControl.TabPages.Count == 2)
                 {
                     this.profileTabControl.TabPages.RemoveAt(0);
+                    // Mono shows a page made the selected one by a removal or insertion only when
+                    // it is shown or the selection changes.
+                    this.profileTabControl.SelectedTab.Show();
                 }
                 this.deleteButton.Enabled = false;
                 this.renameButton.Enabled = false;
@@ -225,6 +228,7 @@ namespace LCMManaged
                         generalControl = new ProfileGeneralControlPortrait();
                     }
                     this.profileTabControl.TabPages[0].Controls.Add(this.generalControl);
+                    this.profileTabControl.SelectedIndex = 1;
                     this.profileTabControl.SelectedIndex = 0;
                     // Applies the current lock state to the new control's children.
                     this.AdminLoginControlSetup();
