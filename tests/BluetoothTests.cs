@@ -162,7 +162,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DevicesDialogConnectsSendsFileAndRemoves()
+        public void DevicesDialogConnectsSendsFileUnticksAndRemoves()
         {
             using (var s = Radio())
             {
@@ -189,6 +189,8 @@ namespace Tests
                     Answer("File:" + s.File("note.txt"));
                     Click(dd, "remove_sendFileButton_Click");
                     Assert.Equal("hello", File.ReadAllText(s.File("bt-inbox-001122334401/note.txt")));
+                    device.Nodes[1].Checked = false;        // object push off, serial port stays connected
+                    Assert.Equal(new uint[] { 1, 0 }, Remote(dev).Select(x => x.isEnabled));
 
                     tree.SelectedNode = device;
                     var q = Answer("OK");

@@ -187,10 +187,11 @@ namespace LCMManaged
             {
                 CheckBox discoveryCheckbox = (CheckBox)DiscoveryCheckBox;
 
-                // The countdown is decremented inside the queued UI action, so it runs later on
-                // the UI thread while the check below reads the value on the pool thread; the
-                // first tick fires at once and shows 59, not 60.
-                discoveryCheckbox.BeginInvoke(new Action(() => { discoveryCheckbox.Text = Program.GetString("DISCOVERABLE_FOR") + --_timerCount + " " + Program.GetString("SECONDS"); }));
+                // The countdown is decremented here on the pool thread, where the check below reads
+                // it, and the queued UI action shows that value; the first tick fires at once and
+                // shows 59, not 60.
+                int count = --_timerCount;
+                discoveryCheckbox.BeginInvoke(new Action(() => { discoveryCheckbox.Text = Program.GetString("DISCOVERABLE_FOR") + count + " " + Program.GetString("SECONDS"); }));
                 
                 // Reaching zero disposes the timer, resets the label and unchecks the box;
                 // unchecking raises ConfigBTDiscover_CheckStateChanged on the UI thread, which

@@ -750,8 +750,8 @@ namespace LCMManaged.Bluetooth
                     e.Node.Parent.SelectedImageIndex = DEVICE_DISCONNECTED_INDEX;
                     modifyPanelPictureBox.Image =
                         smallListView.Images[DEVICE_DISCONNECTED_INDEX];
-                    ModifyRemoteServiceState(e.Node.Parent.Text, e.Node.Text, 0);
                 }
+                ModifyRemoteServiceState(e.Node.Parent.Text, e.Node.Text, 0);
                 Cursor.Current = Cursors.Default;
             }
             else if(e.Node.Checked)

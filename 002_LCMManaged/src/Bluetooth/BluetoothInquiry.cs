@@ -143,8 +143,8 @@ namespace LCMManaged.Bluetooth
 
         private int timerCount = 1;
         /// <summary>
-        /// Only the inquiry callback changes this, from the completion flag of the latest batch.
-        /// While it is true, Pair and Closing do not cancel a scan.
+        /// Set false when an inquiry starts; the inquiry callback then sets it from the completion
+        /// flag of the latest batch. While it is true, Pair and Closing do not cancel a scan.
         /// </summary>
         private bool isInquiryComplete = true;
 
@@ -412,6 +412,7 @@ namespace LCMManaged.Bluetooth
             // The progress timer starts only if the inquiry started.
             if (SDKBT.LRDBTERR.LRDBT_SUCCESS == SDKBT.LRD_BT_InquiryStart(SDKBT.BT_INQUIRY_MODE.BT_INQUIRE_REGULAR, inquiryTimeout, inquiryCallback, 0))
             {
+                isInquiryComplete = false;
                 statusTextBox.Text = Program.GetString("INFO_FINDING_DEVICES");
 
                 TimerCallback timerCallback = new TimerCallback(InquiryTimerTask);
@@ -489,10 +490,16 @@ namespace LCMManaged.Bluetooth
         {
             // One struct is reused; only serviceType changes between the services passed by ref.
             SDKBT.BT_SERVICE service = new SDKBT.BT_SERVICE();
+            // Types already stored for the device are skipped, so bonding a paired device again
+            // keeps one entry per service.
+            SDKBT.BT_SERVICE[] storedServices = new SDKBT.BT_SERVICE[20];
+            uint numStoredServices = 0;
+            SDKBT.LRD_BT_GetAllRemoteServices(this.inquiryResult.deviceName, ref storedServices, ref numStoredServices);
 
             for (int i = 0; i < this.inquiryResult.servicesResult.numSDPResults; i++)
             {
                 service.serviceType = (SDKBT.BT_SERVICE_TYPE)this.inquiryResult.servicesResult.serviceResults[i].serviceUUID;
+                if (Array.FindIndex(storedServices, 0, (int)numStoredServices, s => s.serviceType == service.serviceType) >= 0) continue;
 
                 // Only the service types listed here are registered. Other UUIDs are skipped.
                 switch (service.serviceType)

@@ -47,7 +47,7 @@ namespace LCMManaged.Bluetooth
             this.refreshBtn.Location = new System.Drawing.Point(157, 192);
             this.refreshBtn.Name = "refreshBtn";
             this.refreshBtn.Size = new System.Drawing.Size(77, 25);
-            this.refreshBtn.TabIndex = 0;
+            this.refreshBtn.TabIndex = 4;
             this.refreshBtn.Text = "Refresh";
             this.refreshBtn.Click += new System.EventHandler(this.refreshBtn_Click);
             // 
