@@ -186,7 +186,7 @@ intptr_t IBInitializeEventSink(uint32_t EventListCount, const int *pEventList, e
     return SINK_HANDLE_BASE + i;
 }
 
-void IBEventsDeinitialize(int hControl)
+void IBEventsDeinitialize(intptr_t hControl)
 {
     int i;
     pthread_mutex_lock(&lock);

@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EventsReachOnlySinksListingTheirId()
+        public void EventsReachOnlySinksListingTheirId_LoggingGoesOn()
         {
             using (var s = new StateFolder())
             {
@@ -75,6 +75,7 @@ namespace Tests
                 int wanted = (int)TorvoDorClass.LRD_EVENTS.Taldavia_Wifi_Event_Scan_Success;
                 int publisher = (int)TorvoDorClass.IBComponentID.IB_ID_SDK;
 
+                Assert.True(TorvoDorClass.IBInitialize(TorvoDorClass.IBComponentID.IB_ID_LCM));
                 Assert.True(TorvoDorClass.TorvoDorInitializeEventSource(publisher));
                 TorvoDorClass.TorvoDorInitializeEventSink(1, new[] { wanted }, e =>
                 {
@@ -83,16 +84,21 @@ namespace Tests
                     arrived.Set();
                     return 0;
                 });
+                // the logging handle is still the one in use
+                TorvoDorClass.IBlogdata("events started", TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
                 TorvoDorClass.IBPublishEvent(publisher, (int)TorvoDorClass.LRD_EVENTS.Taldavia_Wifi_Event_Scan_Failed, new byte[3], 3);
-                TorvoDorClass.IBPublishEvent(publisher, wanted, new byte[7], 7);
+                TorvoDorClass.IBPublishEvent(publisher, wanted, new byte[] { 1, 2, 3, 4, 5, 6, 7 }, 7);
                 Assert.True(arrived.WaitOne(5000));
                 Thread.Sleep(200);
                 TorvoDorClass.TorvoDorEventsDeinitialize();
+                TorvoDorClass.IBDeinitialize();
+                Assert.Equal(new[] { "events started" }, LogLines(s).Select(Text).ToArray());
 
                 var e0 = Assert.Single(received);
                 Assert.Equal((uint)publisher, e0.uiPublisher);
                 Assert.Equal((uint)wanted, e0.uiEventType);
                 Assert.Equal(7u, e0.uiPayloadLength);
+                Assert.Equal(0x04030201u, e0.uiPayload);
                 Assert.Equal((uint)TorvoDorClass._LRD_WiFi_Event_Priority.Taldavia_WiFi_Event_Priority_User, e0.uiEventPriority);
                 Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, callbackThread);
             }

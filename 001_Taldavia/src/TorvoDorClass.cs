@@ -94,7 +94,7 @@ namespace Taldavia
         public static extern int IBPublishEvent(int hConnection, int EventId, byte[] EventData, int DataLength);
 
         [DllImport(EventsWrapperDll, EntryPoint = "IBEventsDeinitialize")]
-        private static extern void IBEventsDeinitialize(int hControl);
+        private static extern void IBEventsDeinitialize(IntPtr hControl);
 
         /// <summary>
         /// The sink pointer passed here must stay callable for as long as the native side may raise
@@ -109,10 +109,14 @@ namespace Taldavia
         /// </summary>
         private static pfnLrdEventSink _EventSinkCallback;
         /// <summary>
-        /// One handle field serves logging, event source and event sink alike; zero means nothing
-        /// is initialized.
+        /// The logging handle; zero means logging is not initialized.
         /// </summary>
         private static int hControl = 0;
+        /// <summary>
+        /// The handle of the event source or sink started last, kept at its native size; zero
+        /// means none is started.
+        /// </summary>
+        private static IntPtr hEvents = IntPtr.Zero;
 
         /* Enums */
         public enum IBComponentID : int
@@ -404,8 +408,7 @@ namespace Taldavia
         
 
         /// <summary>
-        /// Seven uint fields are declared, but the sink callback fills only six of them from the
-        /// first 24 bytes of native data.
+        /// Seven uint fields, filled by the sink callback from the first 28 bytes of native data.
         /// </summary>
         public struct LRD_EVENT
         {
@@ -429,11 +432,11 @@ namespace Taldavia
         */
         private static uint ConvertSinkCallback(IntPtr results)
         {
-            // The 24 bytes read cover the first six uint fields; uiPayload is not filled.
+            // The 28 bytes read cover all seven uint fields; uiPayload is the first payload word.
             LRD_EVENT Event = new LRD_EVENT();
-            // Copying a fixed 24 bytes means the native event must hold at least that many
+            // Copying a fixed 28 bytes means the native event must hold at least that many
             // readable bytes behind the pointer, whatever uiLength says.
-            int Length = 24;
+            int Length = 28;
             byte[] ByteArray = new byte[Length];
             Array.Clear(ByteArray, 0, Length);
             Marshal.Copy(results, ByteArray, 0, Length);
@@ -443,6 +446,7 @@ namespace Taldavia
             Event.uiTimeStamp = BitConverter.ToUInt32(ByteArray, 12);
             Event.uiEventPriority = BitConverter.ToUInt32(ByteArray, 16);
             Event.uiPayloadLength = BitConverter.ToUInt32(ByteArray, 20);
+            Event.uiPayload = BitConverter.ToUInt32(ByteArray, 24);
             // call the clients delegate with the unmarshalled structure
             _EventSinkCallback(Event);
             return 0;
@@ -485,11 +489,8 @@ namespace Taldavia
             // convert the delegate to an IntPtr so we can pass encapsulated closure pointer - delegate and code pointer.
             IntPtr pSink = Marshal.GetFunctionPointerForDelegate(pfnNativeEventSinkPointer);
             // call the native initialize interface, directly to it, passing our closure pointer.
-            hControl = (int)IBInitializeEventSink(EventListCount, SzpEventList, pSink);
-            // The same static hControl is shared with the logging and event source initializers,
-            // so calling this after IBInitialize replaces the logging handle and IBlogdata then
-            // writes with the sink handle.
-            return (IntPtr)hControl;
+            hEvents = IBInitializeEventSink(EventListCount, SzpEventList, pSink);
+            return hEvents;
         }
 
         
@@ -604,10 +605,10 @@ namespace Taldavia
                     int Amount = IB_TRANSPORT_STRING_MAX;
                     while (Remaining > 0)
                     {
-                        // Each chunk is sent in a fresh zeroed 150 byte buffer, so a short last
-                        // chunk is zero padded to the end. For a 320 character string the pieces
-                        // are 150, 150 and 20 characters.
-                        byte[] ByteArray = new byte[IB_TRANSPORT_STRING_MAX];
+                        // Each chunk is sent in a fresh zeroed 151 byte buffer, so every chunk, a
+                        // full one too, ends with a zero byte. For a 320 character string the
+                        // pieces are 150, 150 and 20 characters.
+                        byte[] ByteArray = new byte[IB_TRANSPORT_STRING_MAX + 1];
                         Array.Copy(Encoding.ASCII.GetBytes(Data.Substring(Start, Amount)), ByteArray, Amount);
                         IBLogData(hControl, ByteArray, Level);
                         Start += Amount;
@@ -623,10 +624,10 @@ namespace Taldavia
                 }
                 else
                 {
-                    // A string of up to 150 characters fits the buffer with zero padding after it;
-                    // when it is shorter the trailing zero bytes end the text for the native side.
+                    // A string of up to 150 characters fits the buffer with at least one zero byte
+                    // after it, which ends the text for the native side.
                     // A null Data throws on the length check above.
-                    byte[] ByteArray = new byte[IB_TRANSPORT_STRING_MAX];
+                    byte[] ByteArray = new byte[IB_TRANSPORT_STRING_MAX + 1];
                     // The copy length is the character count, which matches the byte count only
                     // because ASCII encoding produces one byte per character, with non ASCII
                     // characters becoming '?'.
@@ -675,10 +676,9 @@ namespace Taldavia
         */
         public static bool TorvoDorInitializeEventSource(int uiPublisherID)
         {
-            // This writes the same shared hControl used for logging, so starting an event source
-            // replaces any logging handle held.
-            hControl = (int)IBInitializeEventSource(uiPublisherID);
-            if (hControl != 0)
+            // This writes the events handle, so a logging handle held stays in use.
+            hEvents = (IntPtr)IBInitializeEventSource(uiPublisherID);
+            if (hEvents != IntPtr.Zero)
                 return true;
             else
                 return false;
@@ -689,10 +689,9 @@ namespace Taldavia
         */
         public static void TorvoDorEventsDeinitialize()
         {
-            // This releases whichever handle hControl holds last, logging or event, since both
-            // share the field.
-            IBEventsDeinitialize(hControl);
-            hControl = 0;
+            // This releases whichever events handle was started last, source or sink.
+            IBEventsDeinitialize(hEvents);
+            hEvents = IntPtr.Zero;
         }
     }
 }
