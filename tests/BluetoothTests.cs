@@ -146,7 +146,19 @@ namespace Tests
             using (var s = Radio())
             using (var inq = new BluetoothInquiry())
             {
+                using (var early = new BluetoothInquiry())     // closed before the first result: the scan ends
+                {
+                    early.Show();
+                    early.Close();
+                    Thread.Sleep(1000);
+                    Application.DoEvents();
+                    Assert.Equal(0, Convert.ToInt32(F(early, "inquiryItemCount")));
+                }
+                SDKBT.LRD_BT_DisableBluetooth();                // a scan that cannot start can be tried again
                 inq.Show();
+                Assert.True(((Button)F(inq, "refreshBtn")).Enabled);
+                SDKBT.LRD_BT_EnableBluetooth();
+                Click(inq, "refreshBtn_Click");
                 var list = (ListView)F(inq, "inquiryListView");
                 Pump(() => ((Button)F(inq, "refreshBtn")).Enabled);
                 Assert.Equal(new[] { "Laptop", "001122334402", "Desk", "Set", "Mouse", "Scale" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
@@ -200,6 +212,18 @@ namespace Tests
                     SDKBT.LRD_BT_GetAllDevices(ref devices, ref n);
                     Assert.True(n == 0 && tree.Nodes.Count == 0);
                 }
+                string ftp = Pair("00:11:22:33:44:02", T.BT_SERVICE_FTP);
+                Assert.Equal(SDKBT.LRDBTERR.SUCCESS, SDKBT.LRD_BT_ServiceConnect(ftp, Remote(ftp)[0].serviceName));
+                s.Write("bt-air.txt", "");                          // then out of range: the send fails and says so
+                using (var dd = new BluetoothDevicesDialog())
+                {
+                    dd.Show();
+                    var tree = (TreeView)F(dd, "devicesTreeView");
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                    var q = Answer("File:" + s.File("note.txt"), "OK");
+                    Click(dd, "remove_sendFileButton_Click");
+                    Assert.Empty(q);
+                }
             }
         }
 
@@ -239,7 +263,10 @@ namespace Tests
                     var ser = All(set).OfType<BluetoothSerialPortControl>().Single();
                     var combo = (ComboBox)F(ser, "comPortComboBox");
                     var save = (Button)F(set, "saveButton");
-                    var q = Answer("OK:12", "OK", "OK:5");   // out of 1-9: an error, and asked again
+                    var q = Answer("Cancel", "OK", "OK:3");   // cancelled: not asked again
+                    Click(ser, "addComPortButton_Click");
+                    Assert.Equal(2, q.Count);
+                    q = Answer("OK:12", "OK", "OK:5");       // out of 1-9: an error, and asked again
                     Click(ser, "addComPortButton_Click");
                     Assert.Empty(q);
                     combo.SelectedItem = "5";
@@ -296,6 +323,8 @@ namespace Tests
                             Click(dlg, "saveButton_Click");
                             Assert.Equal(new[] { name + "=1" }, Local(T.BT_SERVICE_SPP));
                         }
+                        Answer("OK:Gauge");                     // renamed, then removed unsaved
+                        Click(spp, "renameButton_Click");
                         Click(spp, "removePortButton_Click");
                         Assert.Empty(Local(T.BT_SERVICE_SPP));
                         Assert.Empty(All(spp).OfType<BluetoothLocalSPPControl>());

@@ -166,6 +166,27 @@ namespace Tests
                 int n = lines.Length - 2;
                 Assert.Equal(n + " attempts -- 0 good: 0% success", lines[n]);
                 Assert.Equal("Average response time: 0 ms", lines[n + 1]);
+
+                // a list that other lines took past its cap of 200 is cut back on the next result
+                using (DiagnosticsForm form = new DiagnosticsForm())
+                {
+                    form.Show();
+                    DiagsPingControl ping = F<DiagsPingControl>(form, "_pingControl");
+                    F<TextBox>(ping, "destinationIpTextBox").Text = "0.0.0.0";
+                    F<TextBox>(ping, "timeoutTextBox").Text = "100";
+                    ListBox list = F<ListBox>(ping, "statusListBox");
+                    for (int i = 0; i < 205; i++)
+                        list.Items.Add("earlier line");
+                    Click(ping, "startStopPingButton_Click");
+                    try
+                    {
+                        Pump(() => list.Items.Count < 200, 15000);
+                    }
+                    finally
+                    {
+                        Click(ping, "startStopPingButton_Click");
+                    }
+                }
             }
         }
 

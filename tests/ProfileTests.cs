@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using LCMManaged;
 using Taldavia.WIFI;
@@ -214,25 +216,41 @@ namespace Tests
         [Fact]
         public void CertificatePicker_ChoiceShownAndSaved()
         {
-            using (Radio())
+            // a self-signed "LCM Test Root", put in the user's trusted root store for this test
+            var root = new X509Certificate2(Convert.FromBase64String("MIIBhzCCAS2gAwIBAgIUBPtsZJC5EJnJfCkcD1d/t+Om/UcwCgYIKoZIzj0EAwIwGDEWMBQGA1UEAwwNTENNIFRlc3QgUm9vdDAgFw0yNjEyMTQwNDA5MDdaGA8yMTI2MTEyMDA0MDkwN1owGDEWMBQGA1UEAwwNTENNIFRlc3QgUm9vdDBZMBMGByqGSM49AgEGCCqGSM49AwEHA0IABDYEsqwohy822DtAQXBM1aK1zxo5bc0dlbkbT25pLPUGQt6Ih1M33jN7kshjQzXTI99Q8kmx4W20hDo5Zziy4XGjUzBRMB0GA1UdDgQWBBQ8GEX+ThbG5bKK2KzyVitFB97e2DAfBgNVHSMEGDAWgBQ8GEX+ThbG5bKK2KzyVitFB97e2DAPBgNVHRMBAf8EBTADAQH/MAoGCCqGSM49BAMCA0gAMEUCIFIMUFU9syfBYtvMbmrSQExSSoMdJzIpuFqRWWFlg9nQAiEAnOzOg4KVu15rk+H4xtEWpik0jmuV93A4EaHS8r+XBPA="));
+            var roots = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+            roots.Open(OpenFlags.ReadWrite);
+            roots.Add(root);
+            string[] listed = null;
+            try
             {
-                using (var d = Open())
+                using (Radio())
                 {
-                    Security(d, W.WPA2, E.AES_CCMP, A.EAPTTLS);
-                    object panel = Gen<object>(d, "eapUserPasswordControl");
-                    Answer(f =>
+                    using (var d = Open())
                     {
-                        Get<RadioButton>(f, "fileNameRadioButton").Checked = true;
-                        Get<TextBox>(f, "fileNameTextBox").Text = "ca.pem";
-                        Click(f, "OKButton_Click");
-                    });
-                    Click(panel, "caCertButton_Click");
-                    Assert.Equal("ca.pem", Box(panel, "eapPanelCaCertTextBox").Text);
-                    Click(d, "saveButton_Click");
+                        Security(d, W.WPA2, E.AES_CCMP, A.EAPTTLS);
+                        object panel = Gen<object>(d, "eapUserPasswordControl");
+                        Answer(f =>
+                        {
+                            listed = Get<ListView>(f, "certListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                            Get<RadioButton>(f, "fileNameRadioButton").Checked = true;
+                            Get<TextBox>(f, "fileNameTextBox").Text = "ca.pem";
+                            Click(f, "OKButton_Click");
+                        });
+                        Click(panel, "caCertButton_Click");
+                        Assert.Contains("LCM Test Root", listed);
+                        Assert.Equal("ca.pem", Box(panel, "eapPanelCaCertTextBox").Text);
+                        Click(d, "saveButton_Click");
+                    }
+                    Assert.Equal(SDK.CERTLOCATION.CL_FILE, Stored("Office").caCertLocation);
+                    using (var d = Open())
+                        Assert.Equal("ca.pem", Box(Gen<object>(d, "eapUserPasswordControl"), "eapPanelCaCertTextBox").Text);
                 }
-                Assert.Equal(SDK.CERTLOCATION.CL_FILE, Stored("Office").caCertLocation);
-                using (var d = Open())
-                    Assert.Equal("ca.pem", Box(Gen<object>(d, "eapUserPasswordControl"), "eapPanelCaCertTextBox").Text);
+            }
+            finally
+            {
+                roots.Remove(root);
+                roots.Close();
             }
         }
 

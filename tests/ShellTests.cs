@@ -149,6 +149,11 @@ namespace Tests
                         Assert.Equal("Driver: v4.2.1", driver.Text);
                         Assert.Equal("Version: v" + typeof(MainWindowForm).Assembly.GetName().Version,
                             F<Label>(about, "versionLabel").Text);
+
+                        // a tab mask that is not set reads as its default, not as the mask read before
+                        int mask = 1;
+                        StateClass.Instance.GetUIBitmask(UIBitmask.DIAG_TAB, ref mask);
+                        Assert.Equal(0, mask);
                     }
                     finally
                     {

@@ -120,7 +120,7 @@ namespace LCMManaged
                 case Taldavia.WIFI.SDK.CERTLOCATION.CL_FULLSTORE:
                     return Program.GetString("FULL_MS_STORE");
                 case Taldavia.WIFI.SDK.CERTLOCATION.CL_SELECTCERT:
-                    foreach (StoreName storeName in new StoreName[] { StoreName.My, StoreName.AuthRoot, StoreName.CertificateAuthority })
+                    foreach (StoreName storeName in new StoreName[] { StoreName.My, StoreName.Root, StoreName.CertificateAuthority })
                     {
                         X509Store store = new X509Store(storeName, StoreLocation.CurrentUser);
                         store.Open(OpenFlags.ReadOnly);

@@ -46,7 +46,7 @@ namespace LCMManaged
                 this.certTabControl.TabPages[0].Text = Program.GetString("ROOT");
                 // CA certificates: trusted roots go on the first tab and intermediate authorities
                 // on the second.
-                populateCertificateListView(StoreName.AuthRoot, this.certListView);
+                populateCertificateListView(StoreName.Root, this.certListView);
                 populateCertificateListView(StoreName.CertificateAuthority, this.middleCertListView);
             }
             else

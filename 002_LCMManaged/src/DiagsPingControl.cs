@@ -187,8 +187,8 @@ namespace LCMManaged
             statusListBox.Items.Add(outputText);
 
             // This check runs after the add, so the list holds at most PING_CLEANUP_COUNT - 1
-            // entries after each result.
-            if (statusListBox.Items.Count == PING_CLEANUP_COUNT)
+            // entries after each result, also when other lines took it past the cap.
+            while (statusListBox.Items.Count >= PING_CLEANUP_COUNT)
             {
                 statusListBox.Items.RemoveAt(0); // removing the 1st item from the list.
             }

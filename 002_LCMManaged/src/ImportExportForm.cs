@@ -582,12 +582,6 @@ namespace LCMManaged
                                         for (int i = 0; i < (int) nConfigs && Result == Taldavia.WIFI.SDK.SDCERR.SDCERR_SUCCESS; i++)
                                         {
                                             Result = Taldavia.WIFI.SDK.AddConfig(ref configs[i]);
-                                            // Counts only first-try successes. A profile that gets
-                                            // in after a rename is not counted, so if only renamed
-                                            // profiles were added, count stays 0 and
-                                            // RefreshConfigs is skipped.
-                                            if (Result == Taldavia.WIFI.SDK.SDCERR.SDCERR_SUCCESS)
-                                                count++;
 
                                             // name may already be in use, change name and try again
                                             if (Taldavia.WIFI.SDK.SDCERR.SDCERR_INVALID_NAME == Result)
@@ -598,6 +592,10 @@ namespace LCMManaged
                                                     Result = Taldavia.WIFI.SDK.AddConfig(ref configs[i]);
                                                 }
                                             }
+                                            // Counts every profile added, at the first try or
+                                            // after a rename.
+                                            if (Result == Taldavia.WIFI.SDK.SDCERR.SDCERR_SUCCESS)
+                                                count++;
                                         }
 
                                         if(0 < count)

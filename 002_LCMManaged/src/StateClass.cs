@@ -146,6 +146,10 @@ namespace LCMManaged
                         ReturnValue = (Int32)objectValue;
                         rtn = true;
                     }
+                    else
+                    {
+                        ReturnValue = DefaultValue;
+                    }
                 }
                 else
                 {

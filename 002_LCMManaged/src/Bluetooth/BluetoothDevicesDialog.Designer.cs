@@ -703,7 +703,7 @@ namespace LCMManaged.Bluetooth
                                             openFileDialog.FileName));
                         break;
                     case BT_SERVICE_TYPE.OBEX_FTP_SERVER:
-                        SDKBT.LRD_BT_OBEX_FTP_Push(
+                        errorStatus = SDKBT.LRD_BT_OBEX_FTP_Push(
                                     devicesTreeView.SelectedNode.Parent.Text,
                                     System.IO.Path.GetDirectoryName(
                                             openFileDialog.FileName),

@@ -405,7 +405,8 @@ namespace LCMManaged.Bluetooth
             this.timerCount = 1;
             this.inquiryItemCount = 0;
             inquiryListView.Clear();
-            // Rescan stays disabled until a callback reports the scan complete or pairing fails.
+            // Rescan stays disabled until a callback reports the scan complete or pairing fails,
+            // or the scan fails to start.
             refreshBtn.Enabled = false;
 
             SDKBT.Inquiry_Event_Callback inquiryCallback = new SDKBT.Inquiry_Event_Callback(InquiryCallbackFunction);
@@ -419,6 +420,10 @@ namespace LCMManaged.Bluetooth
                 // First tick immediately, then every second; the progress bar is passed as the
                 // timer state.
                 inquiryTimer = new System.Threading.Timer(timerCallback, inquiryProgressBar, 0, 1000);
+            }
+            else
+            {
+                refreshBtn.Enabled = true;
             }
 
         }

@@ -94,9 +94,9 @@ namespace LCMManaged.Bluetooth
 
         public void RemoveLocalSPPService(BluetoothService service)
         {
-            // Removes the server from the stack by name before dropping it from the list; no
-            // change event is raised.
-            SDKBT.LRD_BT_RemoveSerialPortServer(service.ServiceName);
+            // Removes the server from the stack by the name the stack knows, an unsaved rename
+            // aside, before dropping it from the list; no change event is raised.
+            SDKBT.LRD_BT_RemoveSerialPortServer(service.SavedServiceName);
             serviceManagerList.Remove(service);                    
         }
     }

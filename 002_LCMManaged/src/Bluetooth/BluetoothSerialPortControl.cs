@@ -104,7 +104,9 @@ namespace LCMManaged.Bluetooth
         {
             using (TextInputWindow vcomWin = new TextInputWindow(Program.GetString("INFO_INPUT_VCOM_NUMBER"), "", false))
             {
-                vcomWin.ShowDialog();
+                // Cancelling or closing the dialog adds nothing.
+                if (DialogResult.OK != vcomWin.ShowDialog())
+                    return;
                 NumericValidation val = new NumericValidation();
 
                 if (val.IsInputValid(vcomWin.getEditBoxText()) == false)

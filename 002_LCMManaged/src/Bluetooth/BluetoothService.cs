@@ -117,6 +117,14 @@ namespace LCMManaged.Bluetooth
             }
         }
 
+        /// <summary>
+        /// The name the stack knows, which an edit of ServiceName changes only on save.
+        /// </summary>
+        public string SavedServiceName
+        {
+            get { return _serviceName; }
+        }
+
         public SDKBT.BT_SERVICE_TYPE ServiceType
         {
             get {
