@@ -249,6 +249,7 @@ namespace LCMManaged
                     // a busy cursor while reading the warning.
                     Cursor.Current = Cursors.Default;
                     MessageBox.Show(Program.GetString("INFO_UNABLE_ENABLE_BLUETOOTH"), Program.GetString("ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                    ConfigBTEnable.Checked = false;
 
                 }
             }

@@ -310,6 +310,7 @@ namespace LCMManaged
             if (!(_isPinging))
             {
                 _averagePingTime = 0;
+                _pingEventArgs = null;
                 startStopPingButton.Text = Program.GetString("STOP");
                 _wifiPingManager.SetDestinationIP(destinationIpTextBox.Text);
                 // These are the strings IsNumeric maintains through ref, not the live text of the
@@ -327,8 +328,8 @@ namespace LCMManaged
                 startStopPingButton.Text = Program.GetString("START");
                 IsValidIpState();
 
-                // This is null until the first result arrives. Stopping before any result skips
-                // the summary.
+                // This is null until the first result of this run arrives. Stopping before any
+                // result skips the summary.
                 if (_pingEventArgs != null)
                 {
                     // This is the success rate as a percentage. For example, 7 good out of 8 tries

@@ -108,9 +108,10 @@ namespace LCMManaged
 
     private void dumpButton_Click(object sender, EventArgs e)
     {
-      DumpDiags();
-      // Reads the destination after the dump, so the message names where this report went.
-      NotifyDebugDumpLocation();
+      // Reads the destination after the dump, so the message names where this report went; a
+      // dump that wrote nothing shows no location.
+      if (DumpDiags())
+        NotifyDebugDumpLocation();
     }
 
     private void NotifyDebugDumpLocation()
@@ -129,10 +130,10 @@ namespace LCMManaged
 
     /// <summary>
     /// Writes driver status, global settings, the active profile and a registry count of profiles
-    /// to the broker log at trace level 1. If GetCurrentStatus fails, nothing is written, yet the
-    /// caller still shows a save location.
+    /// to the broker log at trace level 1. If GetCurrentStatus fails, nothing is written and false
+    /// is returned.
     /// </summary>
-    private void DumpDiags()
+    private bool DumpDiags()
     {
       Taldavia.WIFI.SDK.CF10G_STATUS CF10G_STATUS = new Taldavia.WIFI.SDK.CF10G_STATUS();
       Taldavia.WIFI.SDK.SDCERR sdcerr = Taldavia.WIFI.SDK.SDCERR.SDC_SUCCESS;
@@ -277,6 +278,7 @@ namespace LCMManaged
         Taldavia.TorvoDorClass.IBlogdata(numconfigs + " Configs found" + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
         Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.END_DIAGNOSTICS + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
       }
+      return sdcerr == Taldavia.WIFI.SDK.SDCERR.SDC_SUCCESS;
     }
 
     /// <summary>

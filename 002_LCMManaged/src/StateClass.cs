@@ -98,18 +98,20 @@ namespace LCMManaged
             return SetRegistryDword(Properties.Resources.GLOBAL_CONFIG_REG_KEY, "DbgLevel", Value);
         }
         /// <summary>
-        /// Writes only when the key already exists and never creates it. It returns true whether or
-        /// not the write succeeded, so failures show only in the error log.
+        /// Writes only when the key already exists and never creates it. It returns true only when
+        /// the write succeeded; failures are also logged.
         /// </summary>
         public bool SetRegistryDword(string Key, string Value, int newValue)
         {
             string path = "HKEY_LOCAL_MACHINE\\" + Key;
+            bool rtn = false;
 
             try
             {
                 if (DoesRegistryKeyExist(Key))
                 {
                     Registry.SetValue(path, Value, newValue);
+                    rtn = true;
                 }
                 else
                 {
@@ -122,7 +124,7 @@ namespace LCMManaged
                 Taldavia.TorvoDorClass.IBlogerror("An Exception occurred attempting to Write " + path + "\\" + Value + "\r\n");
             }
 
-            return true;
+            return rtn;
         }
 
         // allows callers to specify a default value when the registry value does not exist
@@ -179,6 +181,7 @@ namespace LCMManaged
             }
 
             // Key found.
+            rk.Close();
             return true;
         }
         public void GetUIBitmask(UIBitmask uiBitmask, ref int bitmask)

@@ -409,11 +409,13 @@ namespace LCMManaged
             {
                 DialogResult result = MessageBox.Show(Program.GetString("WARN_SAVE_SETTINGS"), Program.GetString("WARNING"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
-                // On Yes the settings are written before the form closes.
+                // On Yes the settings are written before the form closes; if the write fails the
+                // form stays open with the edits.
                 if (result == DialogResult.Yes)
                 {
                     if (globalSettings.WriteGlobalSettings() != true)
                     {
+                        e.Cancel = true;
                         return;
                     }
                 }

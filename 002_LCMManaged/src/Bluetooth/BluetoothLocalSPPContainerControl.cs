@@ -220,14 +220,15 @@ namespace LCMManaged.Bluetooth
 
             if (null != sppControl)
             {
-                TextInputWindow inputWindow = new TextInputWindow(Program.GetString("WARN_UNIQUE_SPP_NAME"), sppControl.ServiceManager.ServiceName, false);
-
-                if(DialogResult.OK == inputWindow.ShowDialog())
+                using (TextInputWindow inputWindow = new TextInputWindow(Program.GetString("WARN_UNIQUE_SPP_NAME"), sppControl.ServiceManager.ServiceName, false))
                 {
-                    //Changes to the name won't take place unless a save button push has occured.
-                    sppControl.ServiceManager.ServiceName = inputWindow.getEditBoxText();
-                    // The list entry text is kept in step with the edited name.
-                    sppControl.RadioButtonText = sppControl.ServiceManager.ServiceName;
+                    if(DialogResult.OK == inputWindow.ShowDialog())
+                    {
+                        //Changes to the name won't take place unless a save button push has occured.
+                        sppControl.ServiceManager.ServiceName = inputWindow.getEditBoxText();
+                        // The list entry text is kept in step with the edited name.
+                        sppControl.RadioButtonText = sppControl.ServiceManager.ServiceName;
+                    }
                 }
             }
         }

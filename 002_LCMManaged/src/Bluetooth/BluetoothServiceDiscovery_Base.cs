@@ -123,9 +123,8 @@ namespace LCMManaged.Bluetooth
                     case SDKBT.BT_SERVICE_TYPE.BT_SERVICE_HFP:        //HFP  UUID:0x111E
                     case SDKBT.BT_SERVICE_TYPE.BT_SERVICE_HID:        //HID  UUID:0x1124
                     case SDKBT.BT_SERVICE_TYPE.BT_SERVICE_HSP_HS:     //HSP_HS UUID:0x1131
-                        // The AddRemoteService result is not stored, so response stays SUCCESS and
-                        // every listed service is shown.
-                        SDKBT.LRD_BT_AddRemoteService(_SelectedDeviceName, ref service);
+                        // Only a service the stack stored is listed.
+                        response = SDKBT.LRD_BT_AddRemoteService(_SelectedDeviceName, ref service);
                         if (response == SDKBT.LRDBTERR.SUCCESS)
                         {
                             servicesListView.Items.Add(new ListViewItem(service.serviceName));                            
