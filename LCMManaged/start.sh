@@ -1,8 +1,8 @@
 #!/bin/sh
 # Starts the program (built first when it is not) with the stand-ins and the shipped settings.
-#   002_LCMManaged/start.sh [state-folder]
+#   LCMManaged/start.sh [state-folder]
 # State folder of the stand-ins: the argument, else $LCM_STATE_DIR, else ~/.lcm-state.
-# Registry: $MONO_REGISTRY_PATH, else <state-folder>/registry; seeded from 002_LCMManaged/registry
+# Registry: $MONO_REGISTRY_PATH, else <state-folder>/registry; seeded from LCMManaged/registry
 # when it holds no settings yet. Runs on $DISPLAY, under xvfb-run when there is none.
 here=$(cd "$(dirname "$0")" && pwd)
 if [ -z "$DISPLAY" ]; then
