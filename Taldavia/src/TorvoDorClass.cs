@@ -523,12 +523,12 @@ namespace Taldavia
         {
             // The order matches Trace_Level, Off to High, so the index equals the level value;
             // IB_MAX_LEVELS is 4 to match.
-            string[] Comp = {
+            string[] LevelNames = {
                     "Off",
                     "Low",
                     "Medium",
                     "High" };
-            return Comp;
+            return LevelNames;
 
         }
 
@@ -569,7 +569,7 @@ namespace Taldavia
         {
             // A zero handle means the native initialize failed; every log call then does nothing
             // until a later call succeeds.
-            hControl = (int)IBInitialize(ComponentId, IBDataType.IB_TYPE_LOG_ASCII_STRING);
+            hControl = IBInitialize(ComponentId, IBDataType.IB_TYPE_LOG_ASCII_STRING);
             if (hControl != 0)
                 return true;
             else
@@ -660,12 +660,12 @@ namespace Taldavia
         {
             // The 200 byte buffer is decoded as UTF-16 below, so it holds at most 100 characters
             // of path.
-            byte[] temp = new byte[200];
+            byte[] LocationBytes = new byte[200];
             int Length = 200;
             // Length goes in as the buffer size and comes back from the native call as the number
             // of bytes to decode; on failure the default file name is returned instead.
-            if (IBGetLogFileLocation(temp, ref Length, _LRD_TraceFileID.TorvoDor_ID_TRACE_FILE_CURRENT))
-                return Encoding.Unicode.GetString(temp, 0, Length);
+            if (IBGetLogFileLocation(LocationBytes, ref Length, _LRD_TraceFileID.TorvoDor_ID_TRACE_FILE_CURRENT))
+                return Encoding.Unicode.GetString(LocationBytes, 0, Length);
             else
                 return LoggingFileDefault;
         }

@@ -411,10 +411,10 @@ namespace Taldavia.Bluetooth
 
         public static LRDBTERR LRD_BT_BdAddrToStr(BT_ADDR Address, ref string AddressString)
         {
-            StringBuilder text = new StringBuilder(BT_MAX_ADDRESS_STRING);
-            LRDBTERR result = LRD_BT_BdAddrToStr(AddressBytes(Address), text, BT_MAX_ADDRESS_STRING);
+            StringBuilder addressText = new StringBuilder(BT_MAX_ADDRESS_STRING);
+            LRDBTERR result = LRD_BT_BdAddrToStr(AddressBytes(Address), addressText, BT_MAX_ADDRESS_STRING);
             if (result == LRDBTERR.SUCCESS)
-                AddressString = text.ToString();
+                AddressString = addressText.ToString();
             return result;
         }
 

@@ -621,10 +621,10 @@ namespace Taldavia.WIFI
          */
         public static SDCERR GetBSSIDList(SDC_802_11_BSSID_LIST_EX[] list, ref uint count)
         {
-            UInt32 num = (UInt32)list.Length;
-            SDC_802_11_BSSID[] items = new SDC_802_11_BSSID[num];
-            SDCERR err = GetBSSIDListNative(items, ref num);
-            UInt32 filled = Math.Min(num, (UInt32)list.Length);
+            UInt32 apCount = (UInt32)list.Length;
+            SDC_802_11_BSSID[] items = new SDC_802_11_BSSID[apCount];
+            SDCERR err = GetBSSIDListNative(items, ref apCount);
+            UInt32 filled = Math.Min(apCount, (UInt32)list.Length);
             for (int k = 0; k < filled; k++)
             {
                 list[k].NumberOfItems = filled;
@@ -634,7 +634,7 @@ namespace Taldavia.WIFI
             {
                 list[0].NumberOfItems = filled;
             }
-            count = num;
+            count = apCount;
             return err;
         }
 
