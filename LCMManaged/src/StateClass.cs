@@ -42,25 +42,25 @@ namespace LCMManaged
         /// </summary>
         public StateClass()
         {
-            int tmp = 0;
+            int bitmask = 0;
 
             Taldavia.WIFI.SDK.GetOSVersion(ref osMajorVersion, ref osMinorVersion);
             InitUIBitmaskList();
             // See if the user enabled bluetooth UI
-            GetUIBitmask(UIBitmask.STATUS_TAB, ref tmp);
+            GetUIBitmask(UIBitmask.STATUS_TAB, ref bitmask);
             // Bit 2 of any tab mask (Status, then Config, then Diag) turns on the Bluetooth UI;
             // the first match ends the search.
-            if ((tmp & 2) != 0)
+            if ((bitmask & 2) != 0)
                 btEnabled = true;
             else
             {
-                GetUIBitmask(UIBitmask.CONFIG_TAB, ref tmp);
-                if ((tmp & 2) != 0)
+                GetUIBitmask(UIBitmask.CONFIG_TAB, ref bitmask);
+                if ((bitmask & 2) != 0)
                     btEnabled = true;
                 else
                 {
-                    GetUIBitmask(UIBitmask.DIAG_TAB, ref tmp);
-                    if ((tmp & 2) != 0)
+                    GetUIBitmask(UIBitmask.DIAG_TAB, ref bitmask);
+                    if ((bitmask & 2) != 0)
                         btEnabled = true;
                 }
             }
@@ -219,9 +219,7 @@ namespace LCMManaged
             // Passing screenX as its own default keeps the caller's value when the key is missing,
             // so callers should preset their fallback. The other screen and font getters follow
             // the same rule.
-            bool rtn = GetRegistryDword(Properties.Resources.SOFTWARE_TALDAVIA_LCM, "screenX", ref screenX, screenX);
-
-            return rtn;
+            return GetRegistryDword(Properties.Resources.SOFTWARE_TALDAVIA_LCM, "screenX", ref screenX, screenX);
         }
         public bool GetScreenY(ref int screenY)
         {

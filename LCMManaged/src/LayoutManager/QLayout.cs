@@ -64,13 +64,11 @@ namespace LayoutManager
         {
             if ((this.Control != null) && (this.Control.Controls.Count > 0))
             {
-                int num2;
                 if (this.dir == Direction.Horizontal)
                 {
-                    int width = this.Control.ClientSize.Width;
                     // Integer division leaves the remainder unused at the right. A width of 320
                     // with 3 children gives 106 each, covering 318 pixels.
-                    width = this.Control.ClientSize.Width / this.Control.Controls.Count;
+                    int width = this.Control.ClientSize.Width / this.Control.Controls.Count;
                     for (int i = 0; i < this.Control.Controls.Count; i++)
                     {
                         this.Control.Controls[i].Bounds = new Rectangle(i * width, 0, width, this.Control.ClientSize.Height);
@@ -78,12 +76,11 @@ namespace LayoutManager
                 }
                 else
                 {
-                    int height = this.Control.ClientSize.Height;
                     // The same rounding applies vertically, leaving the remainder at the bottom.
-                    height = this.Control.ClientSize.Height / this.Control.Controls.Count;
-                    for (num2 = 0; num2 < this.Control.Controls.Count; num2++)
+                    int height = this.Control.ClientSize.Height / this.Control.Controls.Count;
+                    for (int i = 0; i < this.Control.Controls.Count; i++)
                     {
-                        this.Control.Controls[num2].Bounds = new Rectangle(0, num2 * height, this.Control.ClientSize.Width, height);
+                        this.Control.Controls[i].Bounds = new Rectangle(0, i * height, this.Control.ClientSize.Width, height);
                     }
                 }
             }
