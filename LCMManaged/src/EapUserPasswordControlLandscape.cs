@@ -36,7 +36,7 @@ namespace LCMManaged
             this.caCertButton.Font = new System.Drawing.Font("Tahoma", 10F, System.Drawing.FontStyle.Regular);
             this.caCertButton.Location = new System.Drawing.Point(288, 30);
             this.caCertButton.Size = new System.Drawing.Size(21, 23);
-            this.caCertButton.TabIndex = 0x6;
+            this.caCertButton.TabIndex = 6;
             this.caCertButton.Text = " ...";
             //
             // eapPanelCaCertTextBox
@@ -54,7 +54,7 @@ namespace LCMManaged
             this.eapPanelPasswordTextBox.Font = new System.Drawing.Font("Tahoma", 10F, System.Drawing.FontStyle.Regular);
             this.eapPanelPasswordTextBox.Location = new System.Drawing.Point(100, 30);
             this.eapPanelPasswordTextBox.Size = new System.Drawing.Size(99, 23);
-            this.eapPanelPasswordTextBox.TabIndex = 0x4;
+            this.eapPanelPasswordTextBox.TabIndex = 4;
             //
             // eapPanelUserNameTextBox
             //

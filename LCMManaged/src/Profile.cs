@@ -1,6 +1,7 @@
 using System;
 using System.Text;
-using Taldavia.WIFI; using static Taldavia.WIFI.SDK;
+using Taldavia.WIFI;
+using static Taldavia.WIFI.SDK;
 
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -339,7 +340,7 @@ namespace LCMManaged
                 // An open WEP profile gets its key written here, so the key string must have been
                 // set through getWepKey or SetWepKey before this runs.
                 this.config.wepType = WEPTYPE.WEPTYPE_OPEN_KEY;
-                byte[] wepKey = new byte[1] {0};
+                byte[] wepKey;
 
                 if (!this.IsWEPKeyValid())
                 {

@@ -35,24 +35,24 @@ namespace LCMManaged
 
             // Every security panel starts just below the authentication combo box, offset by the
             // label height, so all of them share one slot and only the visible one shows there.
-            int wep40TopStart = authenticationComboBox.Location.Y + authenticationLabel.Size.Height;
+            int securityPanelTop = authenticationComboBox.Location.Y + authenticationLabel.Size.Height;
 
             Controls.Add(eapLeapControl);
-            eapLeapControl.Location = new Point(0, wep40TopStart);
+            eapLeapControl.Location = new Point(0, securityPanelTop);
             Controls.Add(eapFastControl);
-            eapFastControl.Location = new Point(0, wep40TopStart);
+            eapFastControl.Location = new Point(0, securityPanelTop);
             Controls.Add(eapUseCertControl);
-            eapUseCertControl.Location = new Point(0, wep40TopStart);
+            eapUseCertControl.Location = new Point(0, securityPanelTop);
             Controls.Add(eapUserPasswordControl);
-            eapUserPasswordControl.Location = new Point(0, wep40TopStart);
+            eapUserPasswordControl.Location = new Point(0, securityPanelTop);
             Controls.Add(pskInputControl);
             // The PSK and WEP panels are stretched to the control's current width, so this must
             // run after the control has its final size.
             pskInputControl.Size = new Size(this.Size.Width, pskInputControl.Size.Height);
-            pskInputControl.Location = new Point(0, wep40TopStart);
+            pskInputControl.Location = new Point(0, securityPanelTop);
             Controls.Add(wepInputControl);
             wepInputControl.Size = new Size(this.Size.Width, wepInputControl.Size.Height);
-            wepInputControl.Location = new Point(0, wep40TopStart);
+            wepInputControl.Location = new Point(0, securityPanelTop);
 
             // This goes after the panels are placed, because a selection change raised while the
             // boxes are bound can call DisplaySecurityInputControl, which touches every panel.

@@ -56,8 +56,8 @@ namespace LCMManaged
             thirdPartyProfile.ProfileChangedEvent += new PM_ProfileChangeDelegate(Profile_ProfileChangedEvent);
 
             SDK.SDCConfig[] configs = new SDK.SDCConfig[SDK.MAX_CONFIGS];
-            UInt32 num = SDK.MAX_CONFIGS;
-            SDK.SDCERR result = SDK.GetAllConfigs(configs, ref num);
+            UInt32 count = SDK.MAX_CONFIGS;
+            SDK.SDCERR result = SDK.GetAllConfigs(configs, ref count);
             if (result != SDK.SDCERR.SUCCESS)
             {
                 return result;
@@ -68,7 +68,7 @@ namespace LCMManaged
                 profile.ProfileChangedEvent -= Profile_ProfileChangedEvent;
             }
             profiles = new List<Profile>();
-            for (uint i = 0; i < num; i++)
+            for (uint i = 0; i < count; i++)
             {
                 Profile profile = new Profile(configs[i]);
                 profile.listindex = i;
