@@ -34,7 +34,7 @@ namespace LCMManaged
         private SDK.SDCGlobalConfig localConfig;
         private SDK.SDC3rdPartyConfig thirdPartyConfig;
 
-        private GS_GlobalChangeDelegate bm = null;
+        private GS_GlobalChangeDelegate globalChangedHandlers = null;
         /// <summary>
         /// Handlers take no arguments and run synchronously on the thread that called the setter.
         /// </summary>
@@ -44,14 +44,14 @@ namespace LCMManaged
             {
                 lock (this)
                 {
-                    bm += value;
+                    globalChangedHandlers += value;
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    bm -= value;
+                    globalChangedHandlers -= value;
                 }
             }
         }
@@ -85,9 +85,9 @@ namespace LCMManaged
 
         public void FireGlobalChangeEvent()
         {
-            if (bm != null)
+            if (globalChangedHandlers != null)
             {
-                bm();
+                globalChangedHandlers();
             }
         }
 
@@ -151,9 +151,7 @@ namespace LCMManaged
         /// </summary>
         public Boolean saveGlobalSettings(ref SDK.SDCGlobalConfig newSettings)
         {
-            SDK.SDCERR err = SDK.SDCERR.SDCERR_SUCCESS;
-
-            err = SDK.SetGlobalSettings(ref newSettings);
+            SDK.SDCERR err = SDK.SetGlobalSettings(ref newSettings);
             if (SDK.SDCERR.SDCERR_SUCCESS == err)
             {
                 err = SDK.GetGlobalSettings(ref localConfig);
@@ -171,9 +169,7 @@ namespace LCMManaged
         /// </summary>
         public Boolean WriteGlobalSettings()
         {
-            SDK.SDCERR err = SDK.SDCERR.SDCERR_SUCCESS;
-
-            err = SDK.SetGlobalSettings(ref localConfig);
+            SDK.SDCERR err = SDK.SetGlobalSettings(ref localConfig);
             if (SDK.SDCERR.SDCERR_SUCCESS == err)
             {
                 globalsChanged = false;
@@ -190,9 +186,7 @@ namespace LCMManaged
         /// </summary>
         public Boolean saveThirdPartyConfig(ref SDK.SDC3rdPartyConfig newSettings)
         {
-            SDK.SDCERR err = SDK.SDCERR.SDCERR_SUCCESS;
-
-            err = SDK.Set3rdPartyConfig(ref newSettings);
+            SDK.SDCERR err = SDK.Set3rdPartyConfig(ref newSettings);
             if (SDK.SDCERR.SDCERR_SUCCESS == err)
             {
                 err = SDK.Get3rdPartyConfig(ref thirdPartyConfig);
@@ -437,7 +431,7 @@ namespace LCMManaged
             return false;
         }
         public UInt32 getTrayIcon() { return localConfig.trayIcon; }
-        public Boolean trayIcon(UInt32 value)
+        public Boolean setTrayIcon(UInt32 value)
         {
             if (!localConfig.trayIcon.Equals(value))
             {

@@ -64,7 +64,7 @@ namespace LCMManaged
             this.mainMenu1 = new MainMenu();
             this.statusTimer = new Timer();
             base.SuspendLayout();
-            this.statusTimer.Interval = 0x3e8;
+            this.statusTimer.Interval = 1000;
             this.statusTimer.Tick += new EventHandler(this.statusTimer_Tick);
             base.AutoScaleDimensions = new SizeF(96f, 96f);
             base.AutoScaleMode = AutoScaleMode.Dpi;

@@ -87,7 +87,7 @@ namespace LCMManaged
             // four checks must run in the same order as the pages were added in
             // InitializeComponent (Roaming, CCX/Auth, Channel, Misc). Reordering them would put a
             // control on the wrong page.
-            if ((globaldialogTabBitmask  & 0x0001) == 0)
+            if ((globaldialogTabBitmask  & (int)UIBitmaskGlobals.GLOBALS_ROAMING) == 0)
             {
                 _roamingControl = new GlobalsRoamingControl();
                 globalsTabControl.TabPages[globalDialogTabIndex++].Controls.Add(_roamingControl);
@@ -100,7 +100,7 @@ namespace LCMManaged
                 roamingTabPage.Dispose();
                 roamingTabPage = null;
             }
-            if ((globaldialogTabBitmask & 0x0002) == 0)
+            if ((globaldialogTabBitmask & (int)UIBitmaskGlobals.GLOBALS_CCX) == 0)
             {
                 _ccxControl = new GlobalsCCXControl();
                 globalsTabControl.TabPages[globalDialogTabIndex++].Controls.Add(_ccxControl);
@@ -111,7 +111,7 @@ namespace LCMManaged
                 CCXTabPage.Dispose();
                 CCXTabPage = null;
             }
-            if ((globaldialogTabBitmask & 0x0004) == 0)
+            if ((globaldialogTabBitmask & (int)UIBitmaskGlobals.GLOBALS_CHANNEL) == 0)
             {
                 _channelControl = new GlobalsChannelControl();
                 globalsTabControl.TabPages[globalDialogTabIndex++].Controls.Add(_channelControl);
@@ -122,7 +122,7 @@ namespace LCMManaged
                 channelTabPage.Dispose();
                 channelTabPage = null;
             }
-            if ((globaldialogTabBitmask & 0x0008) == 0)
+            if ((globaldialogTabBitmask & (int)UIBitmaskGlobals.GLOBALS_MISC) == 0)
             {
                 _miscControl = new GlobalsMiscControl();
                 globalsTabControl.TabPages[globalDialogTabIndex++].Controls.Add(_miscControl);
@@ -173,7 +173,7 @@ namespace LCMManaged
             // The bitmask is read again here, and the bit-to-tab mapping and check order must
             // match the constructor's exactly. Otherwise the layout managers attach to different
             // pages than the ones holding the user controls.
-            if ((globaldialogTabBitmask & 0x0001) == 0)
+            if ((globaldialogTabBitmask & (int)UIBitmaskGlobals.GLOBALS_ROAMING) == 0)
             {
                 this._globalDialogRoamLayoutManager = new LayoutControl(new RubberLayout());
                 this._globalDialogRoamLayoutManager.Dock = DockStyle.Fill;
@@ -185,7 +185,7 @@ namespace LCMManaged
                 // page.
                 this._globalDialogRoamLayoutManager.AddUserControlsToLayout(globalsTabControl.TabPages[globalDialogTabIndex++]);
             }
-            if ((globaldialogTabBitmask & 0x0002) == 0)
+            if ((globaldialogTabBitmask & (int)UIBitmaskGlobals.GLOBALS_CCX) == 0)
             {
                 this._globalDialogCCXAuthLayoutManager = new LayoutControl(new RubberLayout());
                 this._globalDialogCCXAuthLayoutManager.Dock = DockStyle.Fill;
@@ -194,7 +194,7 @@ namespace LCMManaged
                 this.globalsTabControl.TabPages[globalDialogTabIndex].Controls.Add(this._globalDialogCCXAuthLayoutManager);
                 this._globalDialogCCXAuthLayoutManager.AddUserControlsToLayout(this.globalsTabControl.TabPages[globalDialogTabIndex++]);
             }
-            if ((globaldialogTabBitmask & 0x0004) == 0)
+            if ((globaldialogTabBitmask & (int)UIBitmaskGlobals.GLOBALS_CHANNEL) == 0)
             {
                 this._globalDialogChannelManager = new LayoutControl(new RubberLayout());
                 this._globalDialogChannelManager.Dock = DockStyle.Fill;
@@ -203,7 +203,7 @@ namespace LCMManaged
                 this.globalsTabControl.TabPages[globalDialogTabIndex].Controls.Add(_globalDialogChannelManager);
                 this._globalDialogChannelManager.AddUserControlsToLayout(globalsTabControl.TabPages[globalDialogTabIndex++]);
             }
-            if ((globaldialogTabBitmask & 0x0008) == 0)
+            if ((globaldialogTabBitmask & (int)UIBitmaskGlobals.GLOBALS_MISC) == 0)
             {
                 this._globalDialogMiscManager = new LayoutControl(new RubberLayout());
                 this._globalDialogMiscManager.Dock = DockStyle.Fill;
@@ -349,20 +349,20 @@ namespace LCMManaged
                     break;
 
                 case GlobalItemTag.TRAY_ICON_ITEM:
-                    ret = globalSettings.trayIcon((uint)Value);
+                    ret = globalSettings.setTrayIcon((uint)Value);
                     break;
                 case GlobalItemTag.AUTO_PROF_ITEM:
                     // Only bit 0x0001 of the auto-profile value is changed, and the other bits are
                     // written back unchanged. With a current value of 0x6, Value 1 gives 0x7, and
                     // Value 0 with 0x7 gives 0x6.
-                    int sRet = (int)globalSettings.getAutoProfile();
+                    int autoProfile = (int)globalSettings.getAutoProfile();
 
                     if (Value == 0)
-                        sRet &= ~0x0001;
+                        autoProfile &= ~0x0001;
                     else
-                        sRet |= 0x0001;
+                        autoProfile |= 0x0001;
 
-                    ret = globalSettings.setAutoProfile((uint)sRet);
+                    ret = globalSettings.setAutoProfile((uint)autoProfile);
 
                     break;
 

@@ -45,9 +45,9 @@ namespace LCMManaged
             // The columns are sized after the form is set to the working area. They split the list
             // width 40/40/20, so a 300-pixel list gives columns of 120, 120 and 60.
             base.Size = new Size(Program.GetWorkingAreaWidth(), Program.GetWorkingAreaHeight());
-            this.ScanListView.Columns[0].Width = Convert.ToInt32((double)(this.ScanListView.Width * 0.4));
-            this.ScanListView.Columns[1].Width = Convert.ToInt32((double)(this.ScanListView.Width * 0.4));
-            this.ScanListView.Columns[2].Width = Convert.ToInt32((double)(this.ScanListView.Width * 0.2));
+            this.ScanListView.Columns[0].Width = Convert.ToInt32(this.ScanListView.Width * 0.4);
+            this.ScanListView.Columns[1].Width = Convert.ToInt32(this.ScanListView.Width * 0.4);
+            this.ScanListView.Columns[2].Width = Convert.ToInt32(this.ScanListView.Width * 0.2);
             Program.SetWindowSize(this);
             Program.SetWindowLocation(this);
             Program.ChangeFontHeight(this);
@@ -63,13 +63,13 @@ namespace LCMManaged
             }
             else
             {
-                string str = this.ScanListView.Items[this.ScanListView.SelectedIndices[0]].Text;
-                string configname = str;
+                string ssid = this.ScanListView.Items[this.ScanListView.SelectedIndices[0]].Text;
+                string configname = ssid;
                 // The SSID is the default profile name. If it clashes, the user must choose
                 // another, and cancelling leaves nothing created.
-                if (!this.wifiManager.IsProfileUnique(str))
+                if (!this.wifiManager.IsProfileUnique(ssid))
                 {
-                    using (TextInputWindow window = new TextInputWindow(Program.GetString("WARN_UNIQUE_NAME"), str, new ProfileNameValidation()))
+                    using (TextInputWindow window = new TextInputWindow(Program.GetString("WARN_UNIQUE_NAME"), ssid, new ProfileNameValidation()))
                     {
                         if (DialogResult.OK != window.ShowDialog())
                         {
@@ -79,20 +79,19 @@ namespace LCMManaged
                     }
                 }
                 Taldavia.WIFI.SDK.SDCConfig SDCConfig = new Taldavia.WIFI.SDK.SDCConfig();
-                Taldavia.WIFI.SDK.SDCERR sDCCreateConfigResult = Taldavia.WIFI.SDK.SDCERR.FAIL;
                 // The config is only named and added after CreateConfig succeeds. Either failure
                 // shows the same error and leaves the dialog open.
-                sDCCreateConfigResult = Taldavia.WIFI.SDK.CreateConfig(ref SDCConfig);
-                if (sDCCreateConfigResult != Taldavia.WIFI.SDK.SDCERR.SUCCESS)
+                Taldavia.WIFI.SDK.SDCERR err = Taldavia.WIFI.SDK.CreateConfig(ref SDCConfig);
+                if (err != Taldavia.WIFI.SDK.SDCERR.SUCCESS)
                 {
                     MessageBox.Show(Program.GetString("ERR_FAILED_ADD_PROFILE"), Program.GetString("ERROR"));
                 }
                 else
                 {
                     SDCConfig.configName = configname;
-                    SDCConfig.SSID = str;
-                    sDCCreateConfigResult = Taldavia.WIFI.SDK.AddConfig(ref SDCConfig);
-                    if (sDCCreateConfigResult != Taldavia.WIFI.SDK.SDCERR.SUCCESS)
+                    SDCConfig.SSID = ssid;
+                    err = Taldavia.WIFI.SDK.AddConfig(ref SDCConfig);
+                    if (err != Taldavia.WIFI.SDK.SDCERR.SUCCESS)
                     {
                         MessageBox.Show(Program.GetString("ERR_FAILED_ADD_PROFILE"), Program.GetString("ERROR"));
                     }
@@ -115,9 +114,9 @@ namespace LCMManaged
                         }
                         else
                         {
-                            using (WifiSecurityDialog dialog2 = new WifiSecurityDialog(ref SDCConfig, (Taldavia.WIFI.SDK.WEPTYPE)this.ScanListView.Items[this.ScanListView.SelectedIndices[0]].Tag))
+                            using (WifiSecurityDialog securityDialog = new WifiSecurityDialog(ref SDCConfig, (Taldavia.WIFI.SDK.WEPTYPE)this.ScanListView.Items[this.ScanListView.SelectedIndices[0]].Tag))
                             {
-                                dialog2.ShowDialog();
+                                securityDialog.ShowDialog();
                             }
                         }
                         // The dialog closes once the profile is added, whether or not it was
@@ -147,9 +146,9 @@ namespace LCMManaged
             base.SuspendLayout();
             this.Configurebutton.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             this.Configurebutton.Enabled = false;
-            this.Configurebutton.Location = new Point(0xcd, 0xc0);
+            this.Configurebutton.Location = new Point(205, 192);
             this.Configurebutton.Name = "Configurebutton";
-            this.Configurebutton.Size = new Size(0x70, 0x19);
+            this.Configurebutton.Size = new Size(112, 25);
             this.Configurebutton.TabIndex = 1;
             this.Configurebutton.Text = "Select";
             this.Configurebutton.Click += new EventHandler(this.Configurebutton_Click);
@@ -160,16 +159,16 @@ namespace LCMManaged
             this.ScanListView.FullRowSelect = true;
             this.ScanListView.Location = new Point(3, 0);
             this.ScanListView.Name = "ScanListView";
-            this.ScanListView.Size = new Size(0x13a, 0xaf);
+            this.ScanListView.Size = new Size(314, 175);
             this.ScanListView.TabIndex = 2;
             this.ScanListView.View = View.Details;
             this.ScanListView.SelectedIndexChanged += new EventHandler(this.ScanListView_SelectedIndexChanged);
             this.columnHeaderSSID.Text = "Network";
-            this.columnHeaderSSID.Width = 0x7b;
+            this.columnHeaderSSID.Width = 123;
             this.columnHeaderSecurity.Text = "Security";
-            this.columnHeaderSecurity.Width = 0x7b;
+            this.columnHeaderSecurity.Width = 123;
             this.columnHeaderRSSI.Text = "RSSI";
-            this.columnHeaderRSSI.Width = 0x41;
+            this.columnHeaderRSSI.Width = 65;
             base.AutoScaleDimensions = new SizeF(96f, 96f);
             base.AutoScaleMode = AutoScaleMode.Dpi;
             this.BackColor = SystemColors.Desktop;
@@ -221,13 +220,13 @@ namespace LCMManaged
             // entry.
             uint numberOfItems = e.list[0].NumberOfItems;
             int count = 0;
-            bool flag = false;
+            bool found = false;
             for (int i = 0; i < numberOfItems; i++)
             {
                 // The row count is taken for each entry, so access points sharing an SSID give
                 // one row even in the first batch.
                 count = this.ScanListView.Items.Count;
-                flag = false;
+                found = false;
                 // Only the first BSSID of each entry is shown.
                 ListViewItem item = new ListViewItem(e.list[i].Bssid[0].ssid.ToString());
                 item.SubItems.Add(DisplayTranslation.findOptionString(ProfileItemTag.WEP_TYPE_ITEM, (int)e.list[i].Bssid[0].wepType));
@@ -241,16 +240,16 @@ namespace LCMManaged
                 {
                     // A row with the same SSID only has its RSSI refreshed. Its security column
                     // and Tag keep their first values.
-                    foreach (ListViewItem item2 in this.ScanListView.Items)
+                    foreach (ListViewItem existingItem in this.ScanListView.Items)
                     {
-                        if (item2.Text.Equals(e.list[i].Bssid[0].ssid.ToString()))
+                        if (existingItem.Text.Equals(e.list[i].Bssid[0].ssid.ToString()))
                         {
-                            flag = true;
-                            item2.SubItems[2].Text = e.list[i].Bssid[0].rssi.ToString();
+                            found = true;
+                            existingItem.SubItems[2].Text = e.list[i].Bssid[0].rssi.ToString();
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!found)
                     {
                         this.ScanListView.Items.Add(item);
                     }

@@ -1,6 +1,7 @@
 using System.Threading;
 using System;
-using Taldavia.WIFI; using static Taldavia.WIFI.SDK;
+using Taldavia.WIFI;
+using static Taldavia.WIFI.SDK;
 
 
 namespace LCMManaged
