@@ -242,12 +242,11 @@ namespace LCMManaged
                 return;
             }
 
-            String s = "";
-            s = destinationIpTextBox.Text;
+            String destinationText = destinationIpTextBox.Text;
 
             // The access point address fills the field only while the placeholder is shown, so an
             // address the user typed is never overwritten.
-            if (s.Equals(Program.GetString("DESTINATION_IP") + "..."))
+            if (destinationText.Equals(Program.GetString("DESTINATION_IP") + "..."))
             {
                 destinationIpTextBox.Text = e.status.AP_IP[0] + "." +
                     e.status.AP_IP[1] + "." +
@@ -346,8 +345,8 @@ namespace LCMManaged
                     // The sum is reset to 0 only when pinging starts, so stopping twice without a
                     // restart would divide an average again.
                     _averagePingTime /= _pingEventArgs.pingTries;
-                    String output1 = Program.GetString("INFO_AVG_RESPONSE_TIME") + _averagePingTime.ToString("0") + Program.GetString("MS");
-                    statusListBox.Items.Add(output1);
+                    String averageOutput = Program.GetString("INFO_AVG_RESPONSE_TIME") + _averagePingTime.ToString("0") + Program.GetString("MS");
+                    statusListBox.Items.Add(averageOutput);
                 }
 
                 statusListBox.SelectedIndex = statusListBox.Items.Count - 1;
@@ -388,12 +387,12 @@ namespace LCMManaged
             // The address is taken from the first digit of the label onward. Placeholders made
             // only of dashes contain no digits, so ipSub stays null and Start stays disabled until
             // the device has an address.
-            int ipSubLength = clientIpLabel.Text.IndexOfAny("0123456789".ToCharArray());
+            int ipSubStart = clientIpLabel.Text.IndexOfAny("0123456789".ToCharArray());
 
             string ipSub = null;
-            if (ipSubLength != -1)
+            if (ipSubStart != -1)
             {
-                ipSub = (clientIpLabel.Text).Substring(ipSubLength);
+                ipSub = (clientIpLabel.Text).Substring(ipSubStart);
             }
 
             // While pinging, the button stays enabled whatever the addresses are, so the run can
@@ -427,28 +426,26 @@ namespace LCMManaged
             int length = 0;
             InteropMessage.IP_ADAPTER_INDEX_MAP adapter = new InteropMessage.IP_ADAPTER_INDEX_MAP();
 
-            StringBuilder output = new StringBuilder();
-            Taldavia.WIFI.SDK.LRD_WF_GetInterfaceName(output);
+            StringBuilder interfaceName = new StringBuilder();
+            Taldavia.WIFI.SDK.LRD_WF_GetInterfaceName(interfaceName);
             // The first call with a null buffer only reports the size needed in length. The second
             // call fills a buffer of that size.
             int returnVal = InteropMessage.GetAdaptersInfo(IntPtr.Zero, ref length);
-            IntPtr intPtr = InteropMessage.LocalAlloc(InteropMessage.LPTR, length);
+            IntPtr adapterInfoBuffer = InteropMessage.LocalAlloc(InteropMessage.LPTR, length);
 
-            returnVal = InteropMessage.GetAdaptersInfo(intPtr, ref length);
+            returnVal = InteropMessage.GetAdaptersInfo(adapterInfoBuffer, ref length);
 
             if (returnVal == InteropMessage.IP_SUCCESS)
             {
-                for (IP_ADAPTER_INFO ptr = new IP_ADAPTER_INFO(intPtr, 0);
+                for (IP_ADAPTER_INFO ptr = new IP_ADAPTER_INFO(adapterInfoBuffer, 0);
                     ptr != null;
                     ptr = ptr.Next)
                 {
-
-                    IP_ADDR_STRING pAc = ptr.IpAddressList;
                     // string.Compare returns 0 on a match, and ToBoolean(0) is false, so this is
                     // true when the first two characters match the SDK interface name, ignoring
                     // case. If several adapters match, the last one wins. If none match, the
                     // default map is used.
-                    if (!Convert.ToBoolean(string.Compare(ptr.AdapterName, 0, output.ToString(), 0, 2, true)))
+                    if (!Convert.ToBoolean(string.Compare(ptr.AdapterName, 0, interfaceName.ToString(), 0, 2, true)))
                     {
                         adapter.Index = (int)ptr.Index;
                         adapter.Name = ptr.AdapterName;
@@ -467,7 +464,7 @@ namespace LCMManaged
 
             // The adapter list buffer is freed only after release and renew. Returning early
             // before this point would leak it.
-            InteropMessage.LocalFree(intPtr);
+            InteropMessage.LocalFree(adapterInfoBuffer);
         }
 
         private void reconnectButton_Click(object sender, EventArgs e)

@@ -136,7 +136,7 @@ namespace LCMManaged
     private bool DumpDiags()
     {
       Taldavia.WIFI.SDK.CF10G_STATUS CF10G_STATUS = new Taldavia.WIFI.SDK.CF10G_STATUS();
-      Taldavia.WIFI.SDK.SDCERR sdcerr = Taldavia.WIFI.SDK.SDCERR.SDC_SUCCESS;
+      Taldavia.WIFI.SDK.SDCERR sdcerr;
       UInt32 numconfigs = 0;
       UInt32 currentconfig = 0;
 
@@ -158,28 +158,28 @@ namespace LCMManaged
         driverBug = (CF10G_STATUS.driverVersion >> 0) & 0xff;
 
 
-        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.DIAG_OUTPUT + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.DIAG_OUTPUT + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
 
-        Taldavia.TorvoDorClass.IBlogdata("Corvale Connection Manager Version: v" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("Driver Version: v" + driverMajor + "." + driverMinor + "." + driverBug + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata("Corvale Connection Manager Version: v" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("Driver Version: v" + driverMajor + "." + driverMinor + "." + driverBug + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
 
-        Taldavia.TorvoDorClass.IBlogdata("cardstate " + CF10G_STATUS.cardState + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("eapType " + CF10G_STATUS.eapType + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("bitRate " + CF10G_STATUS.bitRate + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("txPower " + CF10G_STATUS.txPower + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("channel " + CF10G_STATUS.channel + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("rssi " + CF10G_STATUS.rssi + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("Client Name: " + CF10G_STATUS.clientName + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("Client IP: " + CF10G_STATUS.client_IP[0] + "." + CF10G_STATUS.client_IP[1] + "." + CF10G_STATUS.client_IP[2] + "." + CF10G_STATUS.client_IP[3] + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata("cardstate " + CF10G_STATUS.cardState + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("eapType " + CF10G_STATUS.eapType + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("bitRate " + CF10G_STATUS.bitRate + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("txPower " + CF10G_STATUS.txPower + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("channel " + CF10G_STATUS.channel + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("rssi " + CF10G_STATUS.rssi + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("Client Name: " + CF10G_STATUS.clientName + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("Client IP: " + CF10G_STATUS.client_IP[0] + "." + CF10G_STATUS.client_IP[1] + "." + CF10G_STATUS.client_IP[2] + "." + CF10G_STATUS.client_IP[3] + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         // Each MAC byte prints as two lowercase hex digits joined by dots, so 0x0A becomes "0a".
-        Taldavia.TorvoDorClass.IBlogdata("Client MAC: " + ((byte)CF10G_STATUS.client_MAC[0]).ToString("x2") + "." + ((byte)CF10G_STATUS.client_MAC[1]).ToString("x2") + "." + ((byte)CF10G_STATUS.client_MAC[2]).ToString("x2") + "." + ((byte)CF10G_STATUS.client_MAC[3]).ToString("x2") + "." + ((byte)CF10G_STATUS.client_MAC[4]).ToString("x2") + "." + ((byte)CF10G_STATUS.client_MAC[5]).ToString("x2") + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("AP Name: " + CF10G_STATUS.APName + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("AP IP: " + CF10G_STATUS.AP_IP[0] + "." + CF10G_STATUS.AP_IP[1] + "." + CF10G_STATUS.AP_IP[2] + "." + CF10G_STATUS.AP_IP[3] + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata("Profile Name: " + CF10G_STATUS.configName + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata("Client MAC: " + CF10G_STATUS.client_MAC[0].ToString("x2") + "." + CF10G_STATUS.client_MAC[1].ToString("x2") + "." + CF10G_STATUS.client_MAC[2].ToString("x2") + "." + CF10G_STATUS.client_MAC[3].ToString("x2") + "." + CF10G_STATUS.client_MAC[4].ToString("x2") + "." + CF10G_STATUS.client_MAC[5].ToString("x2") + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("AP Name: " + CF10G_STATUS.APName + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("AP IP: " + CF10G_STATUS.AP_IP[0] + "." + CF10G_STATUS.AP_IP[1] + "." + CF10G_STATUS.AP_IP[2] + "." + CF10G_STATUS.AP_IP[3] + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata("Profile Name: " + CF10G_STATUS.configName + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         Taldavia.WIFI.SDK.GetNumConfigs(ref numconfigs);
         Taldavia.WIFI.SDK.GetCurrentConfig(ref currentconfig, configname);
 
-        Taldavia.TorvoDorClass.IBlogdata(numconfigs + " configs, current " + currentconfig + ", name " + configname + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata(numconfigs + " configs, current " + currentconfig + ", name " + configname + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
 
         Taldavia.WIFI.SDK.SDCGlobalConfig GlobalCFG = new Taldavia.WIFI.SDK.SDCGlobalConfig();
         Taldavia.WIFI.SDK.SDC3rdPartyConfig SDC3rdPartyCFG = new Taldavia.WIFI.SDK.SDC3rdPartyConfig();
@@ -195,30 +195,30 @@ namespace LCMManaged
 
 
 
-        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.GLOBAL_OUTPUT + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" frag " + GlobalCFG.fragThreshold + " RTS " + GlobalCFG.RTSThreshold + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.GLOBAL_OUTPUT + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" frag " + GlobalCFG.fragThreshold + " RTS " + GlobalCFG.RTSThreshold + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
 
-        Taldavia.TorvoDorClass.IBlogdata(" RX div " + GlobalCFG.RxDiversity + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" TX div " + GlobalCFG.TxDiversity + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" auth " + GlobalCFG.authTimeout + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" Roam trig " + GlobalCFG.roamTrigger + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" Roam delta " + GlobalCFG.roamDelta + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" Roam period " + GlobalCFG.roamPeriod + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" BTcoexist " + GlobalCFG.BTcoexist + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" LEDused " + GlobalCFG.ledUsed + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" RegDomain " + GlobalCFG.regDomain + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" txMax " + GlobalCFG.txMax + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" txMaxA " + GlobalCFG.txMaxA + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" PING payload " + GlobalCFG.pingPayload + " timeout " + GlobalCFG.pingTimeout + " delay " + GlobalCFG.pingDelay + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" Radiostate " + GlobalCFG.radioState + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" FCCtest " + GlobalCFG.FCCtest + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" AdminOverride " + GlobalCFG.adminOverride + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" Cert path " + GlobalCFG.certPath + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata(" RX div " + GlobalCFG.RxDiversity + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" TX div " + GlobalCFG.TxDiversity + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" auth " + GlobalCFG.authTimeout + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" Roam trig " + GlobalCFG.roamTrigger + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" Roam delta " + GlobalCFG.roamDelta + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" Roam period " + GlobalCFG.roamPeriod + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" BTcoexist " + GlobalCFG.BTcoexist + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" LEDused " + GlobalCFG.ledUsed + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" RegDomain " + GlobalCFG.regDomain + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" txMax " + GlobalCFG.txMax + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" txMaxA " + GlobalCFG.txMaxA + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" PING payload " + GlobalCFG.pingPayload + " timeout " + GlobalCFG.pingTimeout + " delay " + GlobalCFG.pingDelay + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" Radiostate " + GlobalCFG.radioState + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" FCCtest " + GlobalCFG.FCCtest + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" AdminOverride " + GlobalCFG.adminOverride + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" Cert path " + GlobalCFG.certPath + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         // X4 pads to four uppercase hex digits, so 0x3F prints as 003F.
-        Taldavia.TorvoDorClass.IBlogdata(" bLRS " + GlobalCFG.bLRS.ToString("X4") + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" aLRS " + GlobalCFG.aLRS.ToString("X4") + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" Roam Avg Window " + GlobalCFG.avgWindow + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(" Probe Delay " + GlobalCFG.probeDelay + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata(" bLRS " + GlobalCFG.bLRS.ToString("X4") + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" aLRS " + GlobalCFG.aLRS.ToString("X4") + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" Roam Avg Window " + GlobalCFG.avgWindow + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(" Probe Delay " + GlobalCFG.probeDelay + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         int regvalue = 0;
         // The registry value uses the same byte packing as the driver status, but all four parts
         // are logged here.
@@ -229,38 +229,38 @@ namespace LCMManaged
           driverMinor = (regvalue >> 8) & 0xff;
           driverBug = (regvalue >> 0) & 0xff;
 
-          Taldavia.TorvoDorClass.IBlogdata("DriverFullVersion v" + driverVersion + "." + driverMajor + "." + driverMinor + "." + driverBug + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+          Taldavia.TorvoDorClass.IBlogdata("DriverFullVersion v" + driverVersion + "." + driverMajor + "." + driverMinor + "." + driverBug + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         }
         else
         {
           // Logged as dashes when the registry value cannot be read.
-          Taldavia.TorvoDorClass.IBlogdata("DriverFullVersion: --" + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+          Taldavia.TorvoDorClass.IBlogdata("DriverFullVersion: --" + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         }
 
 
-        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.CONFIG_OUTPUT + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.CONFIG_OUTPUT + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
 
         // Config 0 logs the third-party settings. Any other index logs the named profile,
         // including SSID and security types.
         if (currentconfig == 0)
         {
-          Taldavia.TorvoDorClass.IBlogdata(" client name " + SDC3rdPartyCFG.clientName + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" PowerSave " + SDC3rdPartyCFG.powerSave + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" TxPower " + SDC3rdPartyCFG.txPower + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" bitrate " + SDC3rdPartyCFG.bitRate + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" radioMode " + SDC3rdPartyCFG.radioMode + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+          Taldavia.TorvoDorClass.IBlogdata(" client name " + SDC3rdPartyCFG.clientName + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" PowerSave " + SDC3rdPartyCFG.powerSave + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" TxPower " + SDC3rdPartyCFG.txPower + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" bitrate " + SDC3rdPartyCFG.bitRate + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" radioMode " + SDC3rdPartyCFG.radioMode + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         }
         else
         {
-          Taldavia.TorvoDorClass.IBlogdata(" client name " + SDCCfg.clientName + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" PowerSave " + SDCCfg.powerSave + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" TxPower " + SDCCfg.txPower + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" bitrate " + SDCCfg.bitRate + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" radioMode " + SDCCfg.radioMode + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" SSID " + SDCCfg.SSID + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" authType " + SDCCfg.authType + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" eapType " + SDCCfg.eapType + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-          Taldavia.TorvoDorClass.IBlogdata(" wepType " + SDCCfg.wepType + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+          Taldavia.TorvoDorClass.IBlogdata(" client name " + SDCCfg.clientName + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" PowerSave " + SDCCfg.powerSave + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" TxPower " + SDCCfg.txPower + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" bitrate " + SDCCfg.bitRate + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" radioMode " + SDCCfg.radioMode + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" SSID " + SDCCfg.SSID + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" authType " + SDCCfg.authType + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" eapType " + SDCCfg.eapType + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+          Taldavia.TorvoDorClass.IBlogdata(" wepType " + SDCCfg.wepType + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
         }
         // numconfigs is reused. The GetNumConfigs count is already logged, and this recount of
         // registry keys may differ from it.
@@ -268,15 +268,15 @@ namespace LCMManaged
         // Only slots Config00 to Config19 are checked. d2 pads the index, so 7 becomes Config07.
         for (int i = 0; i < 20; i++)
         {
-          string tempargs = Properties.Resources.BASEREGS + "\\Config" + i.ToString("d2");
+          string configKeyPath = Properties.Resources.BASEREGS + "\\Config" + i.ToString("d2");
 
-          if (stateclass.DoesRegistryKeyExist(tempargs))
+          if (stateclass.DoesRegistryKeyExist(configKeyPath))
           {
             numconfigs++;
           }
         }
-        Taldavia.TorvoDorClass.IBlogdata(numconfigs + " Configs found" + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
-        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.END_DIAGNOSTICS + Environment.NewLine, (Taldavia.TorvoDorClass.Trace_Level)1);
+        Taldavia.TorvoDorClass.IBlogdata(numconfigs + " Configs found" + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
+        Taldavia.TorvoDorClass.IBlogdata(LCMManaged.Properties.Resources.END_DIAGNOSTICS + Environment.NewLine, Taldavia.TorvoDorClass.Trace_Level.IB_TRACE_LEVEL_LOW);
       }
       return sdcerr == Taldavia.WIFI.SDK.SDCERR.SDC_SUCCESS;
     }

@@ -671,9 +671,9 @@ namespace LCMManaged
         private void DoExport()
         {
             string Filename;
-            bool importProfiles = false;
-            bool importGlobals = false;
-            bool import3rdParty = false;
+            bool exportProfiles = false;
+            bool exportGlobals = false;
+            bool export3rdParty = false;
             Taldavia.WIFI.SDK.SDCConfig[] configs;
             Taldavia.WIFI.SDK.SDC3rdPartyConfig ThirdPartyConfig = new Taldavia.WIFI.SDK.SDC3rdPartyConfig();
             Taldavia.WIFI.SDK.SDCGlobalConfig GlobalConfig = new Taldavia.WIFI.SDK.SDCGlobalConfig();
@@ -685,23 +685,23 @@ namespace LCMManaged
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                importGlobals = GlobalscheckBox.Checked;
-                if (importGlobals == true)
+                exportGlobals = GlobalscheckBox.Checked;
+                if (exportGlobals == true)
                 {
                     globalSettings.getGlobalSettings(ref GlobalConfig);
                 }
 
-                import3rdParty = thirdpartycheckBox.Checked;
-                if (import3rdParty == true)
+                export3rdParty = thirdpartycheckBox.Checked;
+                if (export3rdParty == true)
                 {
                     globalSettings.getThirdPartyConfig(ref ThirdPartyConfig);
                 }
 
-                importProfiles = profilescheckBox.Checked;
+                exportProfiles = profilescheckBox.Checked;
                 // Sized for 20 profiles. getConfig fills entries 0 to NumberofProfiles-1, so more
                 // than 20 profiles would index past the end.
                 configs = new Taldavia.WIFI.SDK.SDCConfig[20];
-                if (importProfiles == true)
+                if (exportProfiles == true)
                 {
                     if (profileManager.NumberofProfiles != 0)
                     {
@@ -714,15 +714,15 @@ namespace LCMManaged
                     {
                         // With no profiles the profile flag is cleared, so checking only Profiles
                         // on an empty list reports that there is nothing to export.
-                        importProfiles = false;
+                        exportProfiles = false;
                     }
                 }
 
-                if ((importGlobals == true) || (importProfiles == true) || (import3rdParty == true))
+                if ((exportGlobals == true) || (exportProfiles == true) || (export3rdParty == true))
                 {
                     // NumberofProfiles is passed even when profiles are unchecked. The
-                    // importProfiles flag decides whether the export writes them.
-                    Result = Taldavia.WIFI.SDK.ExportSettings(Filename, ref ThirdPartyConfig, ref GlobalConfig, ref configs, profileManager.NumberofProfiles, import3rdParty,importGlobals,importProfiles);
+                    // exportProfiles flag decides whether the export writes them.
+                    Result = Taldavia.WIFI.SDK.ExportSettings(Filename, ref ThirdPartyConfig, ref GlobalConfig, ref configs, profileManager.NumberofProfiles, export3rdParty,exportGlobals,exportProfiles);
                     if (Result != Taldavia.WIFI.SDK.SDCERR.SDCERR_SUCCESS)
                     {
                         MessageBox.Show(Program.GetString("ERROR_DURING_EXPORT"), Program.GetString("EXPORT_ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
