@@ -12,7 +12,7 @@ namespace LCMManaged
     {
         #region Class Instance Variables
 
-        private int _timerCount = 60;
+        private int _timerCount = _discoveryTimeout;
         private const int _discoveryTimeout = 60;
 
         #endregion
@@ -306,10 +306,10 @@ namespace LCMManaged
         {            
             if (ConfigBTDiscover.Checked == true)
             {
-                // 0x3C is 60, the same length as _discoveryTimeout, so the radio's visible window
-                // and the on-screen countdown end together. The timer starts only when the radio
-                // accepts the request.
-                SDKBT.LRDBTERR hResult = SDKBT.LRD_BT_SetDiscoverability(SDKBT.BT_DISCOVERABLE_MODE.LIAC, 0x3C);
+                // The radio is asked for _discoveryTimeout seconds, the length of the on-screen
+                // countdown, so the radio's visible window and the countdown end together. The
+                // timer starts only when the radio accepts the request.
+                SDKBT.LRDBTERR hResult = SDKBT.LRD_BT_SetDiscoverability(SDKBT.BT_DISCOVERABLE_MODE.LIAC, _discoveryTimeout);
                 if (hResult == SDKBT.LRDBTERR.NO_ERROR)
                 {
                     TimerCallback hTimerCallBack = new TimerCallback(this.DiscoveryTimerTask);
@@ -324,7 +324,7 @@ namespace LCMManaged
             {
                 // Discoverability is cleared even when the timer has already expired, so the radio
                 // always ends up not visible once the box is unchecked.
-                SDKBT.LRD_BT_SetDiscoverability(SDKBT.BT_DISCOVERABLE_MODE.NONE, 0x3C);
+                SDKBT.LRD_BT_SetDiscoverability(SDKBT.BT_DISCOVERABLE_MODE.NONE, _discoveryTimeout);
                 if (_discoveryTimer != null)
                 {
                     _discoveryTimer.Dispose();

@@ -449,8 +449,7 @@ namespace LCMManaged.Bluetooth
             {
                 // Set before Close so Closing returns DialogResult.OK.
                 this.isBondingSuccessful = true;
-                uint num_sdp_results = 0;
-                num_sdp_results = this.inquiryResult.servicesResult.numSDPResults;
+                uint num_sdp_results = this.inquiryResult.servicesResult.numSDPResults;
                 //Update the device name for the correct serial number in the list
                 this.inquiryResult.deviceName = results.btDevice.deviceName;
 

@@ -258,8 +258,8 @@ namespace LCMManaged.Bluetooth
         /// </summary>
         private void AddStateControllTab(ref TabPage serviceTabPage, ref BluetoothService service)
         {
-            BluetoothStateControl pathControl = new BluetoothStateControl(ref service);
-            serviceTabPage.Controls.Add(pathControl);
+            BluetoothStateControl stateControl = new BluetoothStateControl(ref service);
+            serviceTabPage.Controls.Add(stateControl);
             tabControl.TabPages.Add(serviceTabPage);
         }
 

@@ -19,8 +19,7 @@ namespace LCMManaged.Bluetooth
         {
             // Read the status before the worker starts, so GetStatus has a value before the first
             // change event arrives.
-            LRD_BT_GetLocalDeviceStatus(ref
-            _status);
+            LRD_BT_GetLocalDeviceStatus(ref _status);
 
             statusThreadObj = new BluetoothStatusThread();
             // Subscribe before StartThread so that no change raised by the worker is missed.
@@ -53,7 +52,7 @@ namespace LCMManaged.Bluetooth
         // return the current bluetooth status
         public BT_LOCAL_DEVICE_STATUS GetStatus()
         {
-            return _status; ;
+            return _status;
         }
 
         // handle the bluetooth status delegate

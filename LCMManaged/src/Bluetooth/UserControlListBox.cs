@@ -86,10 +86,10 @@ namespace LCMManaged.Bluetooth
 
             if (Controls.Count > 0)
             {
-                height = ((Control)Controls[0]).Location.Y;
+                height = Controls[0].Location.Y;
                 if (itemIndex == 0)
                 {
-                    height = ((Control)Controls[0]).Location.Y - Controls[0].Height;
+                    height = Controls[0].Location.Y - Controls[0].Height;
                 }
             }
 
