@@ -171,10 +171,10 @@ static void copy_text(char *dst, size_t len, const char *src)
 
 static int parse_addr(const char *s, uint8_t *addr)
 {
-    unsigned a[6];
-    if (sscanf(s, " %2x:%2x:%2x:%2x:%2x:%2x", &a[0], &a[1], &a[2], &a[3], &a[4], &a[5]) != 6)
+    unsigned octets[6];
+    if (sscanf(s, " %2x:%2x:%2x:%2x:%2x:%2x", &octets[0], &octets[1], &octets[2], &octets[3], &octets[4], &octets[5]) != 6)
         return 0;
-    for (int i = 0; i < 6; i++) addr[i] = (uint8_t)a[i];
+    for (int i = 0; i < 6; i++) addr[i] = (uint8_t)octets[i];
     return 1;
 }
 
@@ -282,17 +282,17 @@ static void load_state(void)
 
 static int save_state(void)
 {
-    char path[1024], tmp[1100], a[20];
+    char path[1024], tmp[1100], address[20];
     state_file(path, sizeof path, "bt-state.txt");
     snprintf(tmp, sizeof tmp, "%s.tmp", path);
     FILE *fp = fopen(tmp, "w");
     if (!fp) return LRDBT_FAIL;
-    addr_text(st.addr, a, sizeof a);
-    fprintf(fp, "local\t%s\t%d\t%d\t%d\t%ld\n", a, st.enabled, st.registered, st.discmode, st.discuntil);
+    addr_text(st.addr, address, sizeof address);
+    fprintf(fp, "local\t%s\t%d\t%d\t%d\t%ld\n", address, st.enabled, st.registered, st.discmode, st.discuntil);
     for (int i = 0; i < st.ndev; i++) {
         device_t *d = &st.dev[i];
-        addr_text(d->addr, a, sizeof a);
-        fprintf(fp, "device\t%s\t%s\t%06X\n", d->name, a, d->cod);
+        addr_text(d->addr, address, sizeof address);
+        fprintf(fp, "device\t%s\t%s\t%06X\n", d->name, address, d->cod);
         for (int j = 0; j < d->nsvc; j++) {
             service_t *s = &d->svc[j];
             fprintf(fp, "remote\t%s\t0x%04X\t%u\t%u\t%u\t%s\n", s->name, s->type, s->enabled, s->port, s->connected, s->path);
@@ -409,16 +409,16 @@ static void device_status(device_t *d, BT_REMOTE_DEVICE_STATUS *out)
 static const char *type_name(int type)
 {
     switch (type) {
-    case 0x1101: return "Serial Port";
-    case 0x1105: return "Object Push";
-    case 0x1106: return "File Transfer";
+    case SPP: return "Serial Port";
+    case OPP: return "Object Push";
+    case FTP: return "File Transfer";
     case 0x1108: return "Headset";
     case 0x110B: return "Audio Sink";
     case 0x1115: return "PAN User";
-    case 0x1116: return "Network Access Point";
+    case NAP: return "Network Access Point";
     case 0x1117: return "Group Network";
     case 0x111E: return "Handsfree";
-    case 0x1124: return "Human Interface Device";
+    case HID: return "Human Interface Device";
     case 0x1131: return "Headset HS";
     }
     return NULL;

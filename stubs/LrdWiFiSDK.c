@@ -442,21 +442,21 @@ static void fix_active(SETTINGS *s)
 /* ---- the air ---- */
 static int parse_mac(const char *s, unsigned char mac[6])
 {
-    unsigned int b[6];
+    unsigned int octets[6];
     int i;
-    if (sscanf(s, "%x%*[:-]%x%*[:-]%x%*[:-]%x%*[:-]%x%*[:-]%x", &b[0], &b[1], &b[2], &b[3], &b[4], &b[5]) != 6)
+    if (sscanf(s, "%x%*[:-]%x%*[:-]%x%*[:-]%x%*[:-]%x%*[:-]%x", &octets[0], &octets[1], &octets[2], &octets[3], &octets[4], &octets[5]) != 6)
         return 0;
     for (i = 0; i < 6; i++)
-        mac[i] = (unsigned char)b[i];
+        mac[i] = (unsigned char)octets[i];
     return 1;
 }
 
 static void parse_ip(const char *s, unsigned char ip[4])
 {
-    struct in_addr a;
+    struct in_addr addr;
     memset(ip, 0, 4);
-    if (inet_aton(s, &a))
-        memcpy(ip, &a.s_addr, 4);
+    if (inet_aton(s, &addr))
+        memcpy(ip, &addr.s_addr, 4);
 }
 
 static int parse_weptype(const char *s)
@@ -528,7 +528,7 @@ static int read_air(AIR_AP *aps, int max)
 static void client_mac(unsigned char mac[6])
 {
     char id[64] = "";
-    unsigned int b;
+    unsigned int octet;
     int i;
     FILE *f = fopen("/etc/machine-id", "r");
     if (f != NULL) {
@@ -538,7 +538,7 @@ static void client_mac(unsigned char mac[6])
     }
     mac[0] = 0x02;
     for (i = 1; i < 6; i++)
-        mac[i] = (sscanf(id + 2 * i, "%2x", &b) == 1) ? (unsigned char)b : 0;
+        mac[i] = (sscanf(id + 2 * i, "%2x", &octet) == 1) ? (unsigned char)octet : 0;
 }
 
 /* Rate (500 kbit/s units) the link would run at for a signal level. */
@@ -570,12 +570,12 @@ static int associated_ap(const SETTINGS *s, AIR_AP *aps, int n, int *cfg)
 int GetOSVersion(uint32_t *major, uint32_t *minor)
 {
     struct utsname u;
-    unsigned int a = 0, b = 0;
+    unsigned int release_major = 0, release_minor = 0;
     if (uname(&u) != 0)
         return SDCERR_FAIL;
-    sscanf(u.release, "%u.%u", &a, &b);
-    *major = a;
-    *minor = b;
+    sscanf(u.release, "%u.%u", &release_major, &release_minor);
+    *major = release_major;
+    *minor = release_minor;
     return SDCERR_SUCCESS;
 }
 
